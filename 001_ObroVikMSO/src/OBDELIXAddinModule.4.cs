@@ -1,0 +1,952 @@
+using System;
+using System.ComponentModel;
+using System.Globalization;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using Microsoft.Office.Core;
+using Microsoft.Win32;
+
+namespace ObroVik.MSO
+{
+	public partial class OBDELIXAddinModule : System.Configuration.Install.Installer, Extensibility.IDTExtensibility2
+	{
+		/// <summary>
+		/// An explicit Before wins; otherwise the position is just before BeforeID, or just after
+		/// AfterID when BeforeID is unset. A result of 0 means no position was resolved, including
+		/// when the referenced control is not found.
+		/// </summary>
+		private int GetControlPosition(CommandBar cmdBar, OBDELIXCommandBarControl control)
+		{
+			if (control.Before > 0)
+				return control.Before;
+			if (control.BeforeID > 0)
+			{
+				CommandBarControl beforeControl = cmdBar.FindControl(Type.Missing, control.BeforeID, Type.Missing, Type.Missing, false);
+				if (beforeControl != null)
+					return beforeControl.Index;
+			}
+			else if (control.AfterID > 0)
+			{
+				CommandBarControl afterControl = cmdBar.FindControl(Type.Missing, control.AfterID, Type.Missing, Type.Missing, false);
+				if (afterControl != null)
+					return afterControl.Index + 1;
+			}
+			return 0;
+		}
+
+		private CommandBarControl FindPopupChild(OBDELIXCommandBarControl control, CommandBarPopup popupObj)
+		{
+			CommandBarControl controlObj = null;
+			// Popups with an Id above 1 are looked up by Id; other controls are found by tag. The
+			// search is first within popupObj, then across all bars.
+			if (control is OBDELIXCommandBarPopup && control._Id > 1)
+			{
+				if (popupObj != null)
+					controlObj = FindControlObj(popupObj.CommandBar, control._ControlType, control._Id) as CommandBarControl;
+				if (controlObj == null)
+					controlObj = FindControlObj(control._ControlType, control._Id) as CommandBarControl;
+			}
+			else
+			{
+				if (popupObj != null)
+					controlObj = FindControlObj(popupObj.CommandBar, control._ControlType, control._ControlTag) as CommandBarControl;
+				if (controlObj == null)
+					controlObj = FindControlObj(control._ControlType, control._ControlTag) as CommandBarControl;
+			}
+			return controlObj;
+		}
+
+		/// <summary>
+		/// Depth-first: children and their registry subkeys go before the popup itself. Only a
+		/// popup whose Id is 1 is deleted from Office; others have just their registry entry
+		/// removed.
+		/// </summary>
+		private void ClearPopup(RegistryKey key, OBDELIXCommandBarPopup popup, CommandBarPopup popupObj)
+		{
+			foreach (OBDELIXCommandBarControl control in popup.Controls)
+			{
+				CommandBarControl controlObj = FindPopupChild(control, popupObj);
+				if (control is OBDELIXCommandBarPopup)
+					ClearPopup(key, control as OBDELIXCommandBarPopup, controlObj as CommandBarPopup);
+				else
+				{
+					key.DeleteSubKey(control._ControlTag, false);
+					if (controlObj != null)
+						controlObj.Delete(false);
+				}
+			}
+			key.DeleteSubKey(popup._ControlTag, false);
+			if (popupObj != null && popupObj.Id == 1)
+				popupObj.Delete(false);
+		}
+
+		/// <summary>
+		/// Removes only the leaf controls; the popup objects themselves are kept.
+		/// </summary>
+		private void DeletePopupInPublisher(OBDELIXCommandBarPopup popup, CommandBarPopup popupObj)
+		{
+			foreach (OBDELIXCommandBarControl control in popup.Controls)
+			{
+				CommandBarControl controlObj = FindPopupChild(control, popupObj);
+				if (control is OBDELIXCommandBarPopup)
+					DeletePopupInPublisher(control as OBDELIXCommandBarPopup, controlObj as CommandBarPopup);
+				else if (controlObj != null)
+					controlObj.Delete(false);
+			}
+		}
+
+		private void InternalAddBuiltInControl(OBDELIXBuiltInControl control)
+		{
+			try
+			{
+				if (CommandBarsObj == null)
+					CommandBarsObj = GetAppCommandBars();
+				// Controls with Id 1 are skipped.
+				if (CommandBarsObj != null && control.Id != 1)
+				{
+					control.AddinModule = this;
+					if (control.CommandBar != null && control.CommandBar._IsConnected)
+						control.ControlObj = (control.CommandBar.CommandBarObj as CommandBar).FindControl(Type.Missing, control.Id, Type.Missing, Type.Missing, true);
+					else
+						control.ControlObj = icmdBars.FindControl(Type.Missing, control.Id, Type.Missing, Type.Missing);
+					if (control.IsConnected)
+					{
+						control.UpdateOfficeTag();
+						// With DisableStandardAction set, OnAction routes the click to this
+						// add-in's ProgID; otherwise clearing OnAction restores the built-in
+						// action.
+						if (control.DisableStandardAction)
+							(control.ControlObj as CommandBarControl).OnAction = "!<" + progID + ">";
+						else
+							(control.ControlObj as CommandBarControl).OnAction = "";
+					}
+				}
+			}
+			catch (Exception err)
+			{
+				DoError(err);
+			}
+		}
+
+		/// <summary>
+		/// Reads the number after the last dot of the CurVer ProgID, so "Excel.Application.11"
+		/// gives 11. A missing key or a parse failure gives 9.
+		/// </summary>
+		private int GetExcelVersion()
+		{
+			RegistryKey key = null;
+			try
+			{
+				key = Registry.ClassesRoot.OpenSubKey("Excel.Application\\CurVer", false);
+				if (key != null)
+				{
+					string curVersion = key.GetValue("", "Excel.Application.9").ToString();
+					key.Close();
+					int dotIndex = curVersion.LastIndexOf(".");
+					if (dotIndex >= 0)
+					{
+						curVersion = curVersion.Remove(0, dotIndex + 1);
+						return Convert.ToInt32(curVersion);
+					}
+				}
+			}
+			catch
+			{
+				if (key != null)
+					key.Close();
+			}
+			return 9;
+		}
+
+		/// <summary>
+		/// Returns the position of the value among the enum's declared public static fields, which
+		/// is used to index the Consts tables.
+		/// </summary>
+		internal int IndexOfApp(OBDELIXOfficeHostApp host)
+		{
+			Type enumType = host.GetType();
+			BindingFlags flags = BindingFlags.GetField | BindingFlags.Public | BindingFlags.Static;
+			return Array.IndexOf(enumType.GetFields(flags), enumType.GetField(host.ToString(), flags));
+		}
+
+		internal int IndexOfStartUp(OBDELIXStartMode mode)
+		{
+			Type enumType = mode.GetType();
+			BindingFlags flags = BindingFlags.GetField | BindingFlags.Public | BindingFlags.Static;
+			return Array.IndexOf(enumType.GetFields(flags), enumType.GetField(mode.ToString(), flags));
+		}
+
+		private string GetRegKey(OBDELIXOfficeHostApp host, string pID)
+		{
+			int index = IndexOfApp(host);
+			// MapPoint and Visio keep their AddIns keys outside the Office subkey.
+			if (host == OBDELIXOfficeHostApp.ohaMapPoint || host == OBDELIXOfficeHostApp.ohaVisio)
+				return string.Format("Software\\Microsoft\\{0}\\AddIns\\{1}", Consts.obdelixOfficeAppKeys[index], pID);
+			return string.Format("Software\\Microsoft\\Office\\{0}\\AddIns\\{1}", Consts.obdelixOfficeAppKeys[index], pID);
+		}
+
+		/// <summary>
+		/// When the plain ProgID is not registered, the highest numeric subkey under HKCU Office,
+		/// such as "12.0", is appended as a versioned ProgID. Subkeys that do not parse count as 0,
+		/// and if none parse the program is reported as not installed.
+		/// </summary>
+		internal bool IsHostAppInstalled(OBDELIXOfficeHostApp host)
+		{
+			Type appType = Type.GetTypeFromProgID(Consts.obdelixOfficeProgIDs[IndexOfApp(host)], false);
+			if (appType == null)
+			{
+				RegistryKey officeKey = null;
+				try
+				{
+					officeKey = Registry.CurrentUser.OpenSubKey("Software\\Microsoft\\Office", false);
+					if (officeKey != null)
+					{
+						double maxVersion = 0d;
+						foreach (string subKeyName in officeKey.GetSubKeyNames())
+						{
+							double version = 0d;
+							try
+							{
+								// en-US parsing keeps "12.0" readable under cultures that use a
+								// comma decimal separator.
+								version = Convert.ToDouble(subKeyName, CultureInfo.CreateSpecificCulture("en-US").NumberFormat);
+							}
+							catch {}
+							if (version > maxVersion)
+								maxVersion = version;
+						}
+						officeKey.Close();
+						if (maxVersion != 0d)
+							appType = Type.GetTypeFromProgID(Consts.obdelixOfficeProgIDs[IndexOfApp(host)] + "." + maxVersion.ToString().Replace(",", "."), false);
+					}
+				}
+				catch
+				{
+					if (officeKey != null)
+						officeKey.Close();
+				}
+			}
+			return appType != null;
+		}
+
+		/// <summary>
+		/// Builds a backslash-separated folder path by climbing Parent while the object answers
+		/// QueryInterface for the folder IID. Each step prepends "\Name", so a chain Inbox under
+		/// Mailbox gives "Mailbox\Inbox" once the leading backslash is cut. Every visited object,
+		/// including the passed folder, is released with ReleaseComObject.
+		/// </summary>
+		internal string GetFullFolderName(object folder)
+		{
+			string fullName = string.Empty;
+			string folderName;
+			object parent = folder;
+			IntPtr folderIntf = IntPtr.Zero;
+			Guid folderIID = new Guid("00063006-0000-0000-C000-000000000046");
+			IntPtr unknown = Marshal.GetIUnknownForObject(folder);
+			Marshal.QueryInterface(unknown, ref folderIID, out folderIntf);
+			Marshal.Release(unknown);
+			while (folderIntf != IntPtr.Zero)
+			{
+				// Only the existence of the interface matters, so the pointer is released at once.
+				Marshal.Release(folderIntf);
+				folderIntf = IntPtr.Zero;
+				folderName = Convert.ToString(folder.GetType().InvokeMember("Name", BindingFlags.GetProperty, null, folder, null));
+				fullName = "\\" + folderName + fullName;
+				try
+				{
+					parent = folder.GetType().InvokeMember("Parent", BindingFlags.GetProperty, null, folder, null);
+				}
+				catch
+				{
+					parent = null;
+				}
+				// When Parent fails or is not a folder, the loop ends and the last object is
+				// released by the ReleaseComObject after the loop.
+				Marshal.ReleaseComObject(folder);
+				if (parent != null)
+				{
+					unknown = Marshal.GetIUnknownForObject(parent);
+					Marshal.QueryInterface(unknown, ref folderIID, out folderIntf);
+					Marshal.Release(unknown);
+					folder = parent;
+				}
+			}
+			if (fullName != string.Empty && fullName[0] == '\\')
+				fullName = fullName.Remove(0, 1);
+			Marshal.ReleaseComObject(folder);
+			return fullName;
+		}
+
+		internal void DoNewInspector(object inspector, string folderName)
+		{
+			if (m != null)
+			{
+				try
+				{
+					m(this, inspector, folderName);
+				}
+				catch (Exception err)
+				{
+					DoError(err);
+				}
+			}
+		}
+
+		internal void DoInspectorActivate(object inspector, string folderName)
+		{
+			if (n != null)
+			{
+				try
+				{
+					n(this, inspector, folderName);
+				}
+				catch (Exception err)
+				{
+					DoError(err);
+				}
+			}
+		}
+
+		internal void DoInspectorDeactivate(object inspector, string folderName)
+		{
+			if (o != null)
+			{
+				try
+				{
+					o(this, inspector, folderName);
+				}
+				catch (Exception err)
+				{
+					DoError(err);
+				}
+			}
+		}
+
+		internal void DoInspectorClose(object inspector, string folderName, int itemClass)
+		{
+			if (p != null)
+			{
+				try
+				{
+					p(this, inspector, folderName);
+				}
+				catch (Exception err)
+				{
+					DoError(err);
+				}
+			}
+		}
+
+		internal void DoNewExplorer(object explorer)
+		{
+			if (q != null)
+			{
+				try
+				{
+					q(this, explorer);
+				}
+				catch (Exception err)
+				{
+					DoError(err);
+				}
+			}
+		}
+
+		internal void DoExplorerActivate(object explorer)
+		{
+			if (r != null)
+			{
+				try
+				{
+					r(this, explorer);
+				}
+				catch (Exception err)
+				{
+					DoError(err);
+				}
+			}
+		}
+
+		internal void DoExplorerFolderSwitch(object explorer)
+		{
+			if (s != null)
+			{
+				try
+				{
+					s(this, explorer);
+				}
+				catch (Exception err)
+				{
+					DoError(err);
+				}
+			}
+		}
+
+		internal void DoExplorerClose(object explorer)
+		{
+			if (u != null)
+			{
+				try
+				{
+					u(this, explorer);
+				}
+				catch (Exception err)
+				{
+					DoError(err);
+				}
+			}
+		}
+
+		internal void DoExplorerBeforeFolderSwitch(object explorer, object newFolder, ref bool cancel)
+		{
+			if (v != null)
+			{
+				try
+				{
+					// Cancel is copied back so a handler can veto the folder switch.
+					OBDELIXOlExplorerBeforeFolderSwitchEventArgs args = new OBDELIXOlExplorerBeforeFolderSwitchEventArgs(explorer, newFolder, cancel);
+					v(this, args);
+					cancel = args.Cancel;
+				}
+				catch (Exception err)
+				{
+					DoError(err);
+				}
+			}
+		}
+
+		internal void DoExplorerViewSwitch(object explorer)
+		{
+			if (w != null)
+			{
+				try
+				{
+					w(this, explorer);
+				}
+				catch (Exception err)
+				{
+					DoError(err);
+				}
+			}
+		}
+
+		internal void DoExplorerBeforeViewSwitch(object explorer, object newView, ref bool cancel)
+		{
+			if (z != null)
+			{
+				try
+				{
+					// Cancel is copied back so a handler can veto the view switch.
+					OBDELIXOlExplorerBeforeViewSwitchEventArgs args = new OBDELIXOlExplorerBeforeViewSwitchEventArgs(explorer, newView, cancel);
+					z(this, args);
+					cancel = args.Cancel;
+				}
+				catch (Exception err)
+				{
+					DoError(err);
+				}
+			}
+		}
+
+		internal void DoExplorerDeactivate(object explorer)
+		{
+			if (aa != null)
+			{
+				try
+				{
+					aa(this, explorer);
+				}
+				catch (Exception err)
+				{
+					DoError(err);
+				}
+			}
+		}
+
+		internal void DoExplorerSelectionChange(object explorer)
+		{
+			if (ab != null)
+			{
+				try
+				{
+					ab(this, explorer);
+				}
+				catch (Exception err)
+				{
+					DoError(err);
+				}
+			}
+		}
+
+		internal void SaveExplCommandBars()
+		{
+			using (RegistryKey positionsKey = Registry.CurrentUser.CreateSubKey(GetRegKey(applicationType, progID) + "\\CommandBars\\Positions"))
+			{
+				for (int i = 0; i < cmdByIndex.Count; i++)
+				{
+					OBDELIXOlExplorerCommandBar bar = cmdByIndex[i] as OBDELIXOlExplorerCommandBar;
+					if (bar != null && !bar.BuiltIn && bar.Temporary)
+					{
+						using (RegistryKey barKey = positionsKey.CreateSubKey(bar.CommandBarName))
+						{
+							barKey.SetValue("Position", (int)bar.Position);
+							barKey.SetValue("Left", bar.Left);
+							barKey.SetValue("Top", bar.Top);
+							barKey.SetValue("RowIndex", bar.RowIndex);
+						}
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Inspector positions are stored per bar and per item class, under "BarName\ItemClass",
+		/// because inspector windows for different item classes can place the same bar differently.
+		/// </summary>
+		internal void SaveInspCommandBars(CommandBars cmdBars, int itemClass)
+		{
+			using (RegistryKey positionsKey = Registry.CurrentUser.CreateSubKey(GetRegKey(applicationType, progID) + "\\CommandBars\\Positions"))
+			{
+				for (int i = 0; i < cmdByIndex.Count; i++)
+				{
+					OBDELIXOlInspectorCommandBar bar = cmdByIndex[i] as OBDELIXOlInspectorCommandBar;
+					if (bar != null && !bar.BuiltIn && bar.Temporary)
+					{
+						CommandBar barObj = null;
+						try
+						{
+							barObj = cmdBars[bar.CommandBarName];
+						}
+						catch {}
+						if (barObj != null)
+						{
+							using (RegistryKey barKey = positionsKey.CreateSubKey(bar.CommandBarName + "\\" + ((OutlookNativeObjectClasses)itemClass).ToString()))
+							{
+								// Maps MsoBarPosition to the numeric codes read back as
+								// OBDELIXMsoBarPosition; other positions leave Position unset, so
+								// loading falls back to 4.
+								switch (barObj.Position)
+								{
+									case MsoBarPosition.msoBarBottom:
+										barKey.SetValue("Position", 3);
+										break;
+									case MsoBarPosition.msoBarFloating:
+										barKey.SetValue("Position", 4);
+										break;
+									case MsoBarPosition.msoBarLeft:
+										barKey.SetValue("Position", 0);
+										break;
+									case MsoBarPosition.msoBarMenuBar:
+										barKey.SetValue("Position", 6);
+										break;
+									case MsoBarPosition.msoBarPopup:
+										barKey.SetValue("Position", 5);
+										break;
+									case MsoBarPosition.msoBarRight:
+										barKey.SetValue("Position", 2);
+										break;
+									case MsoBarPosition.msoBarTop:
+										barKey.SetValue("Position", 1);
+										break;
+								}
+								barKey.SetValue("Left", barObj.Left);
+								barKey.SetValue("Top", barObj.Top);
+								barKey.SetValue("RowIndex", barObj.RowIndex);
+							}
+						}
+					}
+				}
+			}
+		}
+
+		internal void LoadExplCommandBars()
+		{
+			using (RegistryKey positionsKey = Registry.CurrentUser.OpenSubKey(GetRegKey(applicationType, progID) + "\\CommandBars\\Positions", false))
+			{
+				if (positionsKey == null)
+					return;
+				for (int i = 0; i < cmdByIndex.Count; i++)
+				{
+					OBDELIXOlExplorerCommandBar bar = cmdByIndex[i] as OBDELIXOlExplorerCommandBar;
+					if (bar != null && !bar.BuiltIn && bar.Temporary)
+					{
+						using (RegistryKey barKey = positionsKey.OpenSubKey(bar.CommandBarName, false))
+						{
+							if (barKey == null)
+								continue;
+							try
+							{
+								// Missing values default to Position 4 and -1 for the coordinates.
+								// A value of the wrong type throws, and the catch then skips the
+								// rest of this bar.
+								int value = (int)barKey.GetValue("Position", 4);
+								if ((int)bar.Position != value)
+									bar.Position = (OBDELIXMsoBarPosition)value;
+								value = (int)barKey.GetValue("Left", -1);
+								if (bar.Left != value)
+									bar.Left = value;
+								value = (int)barKey.GetValue("Top", -1);
+								if (bar.Top != value)
+									bar.Top = value;
+								value = (int)barKey.GetValue("RowIndex", -1);
+								if (bar.RowIndex != value)
+									bar.RowIndex = value;
+							}
+							catch {}
+						}
+					}
+				}
+			}
+		}
+
+		internal void LoadInspCommandBars(int itemClass)
+		{
+			using (RegistryKey positionsKey = Registry.CurrentUser.OpenSubKey(GetRegKey(applicationType, progID) + "\\CommandBars\\Positions", false))
+			{
+				if (positionsKey == null)
+					return;
+				for (int i = 0; i < cmdByIndex.Count; i++)
+				{
+					OBDELIXOlInspectorCommandBar bar = cmdByIndex[i] as OBDELIXOlInspectorCommandBar;
+					if (bar != null && !bar.BuiltIn && bar.Temporary)
+					{
+						using (RegistryKey barKey = positionsKey.OpenSubKey(bar.CommandBarName + "\\" + ((OutlookNativeObjectClasses)itemClass).ToString(), false))
+						{
+							if (barKey == null)
+								continue;
+							try
+							{
+								int value = (int)barKey.GetValue("Position", 4);
+								if ((int)bar.Position != value)
+									bar.Position = (OBDELIXMsoBarPosition)value;
+								value = (int)barKey.GetValue("Left", -1);
+								if (bar.Left != value)
+									bar.Left = value;
+								value = (int)barKey.GetValue("Top", -1);
+								if (bar.Top != value)
+									bar.Top = value;
+								value = (int)barKey.GetValue("RowIndex", -1);
+								if (bar.RowIndex != value)
+									bar.RowIndex = value;
+							}
+							catch {}
+						}
+					}
+				}
+			}
+		}
+
+		internal void ScanOlExplorerControls(int itemType, OBDELIXBaseControlCollection collection)
+		{
+			for (int i = 0; i < collection.Count; i++)
+			{
+				OBDELIXOlExplorerCommandBar bar = CommandBarByName(collection[i].GetCommandBarName()) as OBDELIXOlExplorerCommandBar;
+				// Children are checked and recursed into only when their item types differ from
+				// their bar's; a matching control keeps its state and its subtree is not visited.
+				if (collection[i].OlExplorerItemTypes != bar.ItemTypes)
+				{
+					switch (collection[i].OlItemTypeAction)
+					{
+						case ADXOLItemTypeAction.obdelixOlActionShow:
+							collection[i].Visible = CheckOlExplorerItemTypes(collection[i].OlExplorerItemTypes, itemType);
+							break;
+						case ADXOLItemTypeAction.obdelixOlActionEnable:
+							collection[i].Enabled = CheckOlExplorerItemTypes(collection[i].OlExplorerItemTypes, itemType);
+							break;
+					}
+					if (collection[i] is OBDELIXCommandBarPopup)
+						ScanOlExplorerControls(itemType, collection[i].AsPopup.Controls);
+				}
+			}
+		}
+
+		internal void ScanOlInspectorControls(int itemType, OBDELIXBaseControlCollection collection)
+		{
+			for (int i = 0; i < collection.Count; i++)
+			{
+				OBDELIXOlInspectorCommandBar bar = CommandBarByName(collection[i].GetCommandBarName()) as OBDELIXOlInspectorCommandBar;
+				if (collection[i].OlInspectorItemTypes != bar.ItemTypes)
+				{
+					switch (collection[i].OlItemTypeAction)
+					{
+						case ADXOLItemTypeAction.obdelixOlActionShow:
+							collection[i].Visible = CheckOlInspectorItemTypes(collection[i].OlInspectorItemTypes, itemType);
+							break;
+						case ADXOLItemTypeAction.obdelixOlActionEnable:
+							collection[i].Enabled = CheckOlInspectorItemTypes(collection[i].OlInspectorItemTypes, itemType);
+							break;
+					}
+					if (collection[i] is OBDELIXCommandBarPopup)
+						ScanOlInspectorControls(itemType, collection[i].AsPopup.Controls);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Returns the public class in this assembly that derives directly from
+		/// OBDELIXAddinAdditionalModule and whose ProgIdAttribute matches typeProgID, or null. Load and
+		/// reflection errors count as not found.
+		/// </summary>
+		private Type TryToFindInAssembly(string typeProgID)
+		{
+			try
+			{
+				Assembly assembly = GetType().Assembly;
+				if (assembly != null)
+				{
+					foreach (System.Reflection.Module module in assembly.GetModules())
+					{
+						foreach (Type type in module.GetTypes())
+						{
+							if (type.IsPublic && type.IsClass)
+							{
+								try
+								{
+									if (Globals.CompareOBDELIXStrings(type.BaseType.FullName, "ObroVik.MSO.OBDELIXAddinAdditionalModule"))
+									{
+										foreach (Attribute attr in type.GetCustomAttributes(false))
+										{
+											if (Globals.CompareOBDELIXStrings(attr.GetType().FullName, "System.Runtime.InteropServices.ProgIdAttribute")
+												&& Globals.CompareOBDELIXStrings(((ProgIdAttribute)attr).Value, typeProgID))
+												return type;
+										}
+									}
+								}
+								catch {}
+							}
+						}
+					}
+				}
+			}
+			catch {}
+			return null;
+		}
+
+		public virtual void UninstallControls()
+		{
+			string addinProgID = GetProgID();
+			obdelixComponents = GetContainer();
+			connectMode = OBDELIXConnectMode.obdelix_cm_External;
+
+			// Additional modules are created and their components are merged into obdelixComponents,
+			// so their controls are removed along with the main module's.
+			for (int i = 0; i < Modules.Count; i++)
+			{
+				if (obdelixComponents == null)
+					obdelixComponents = new System.ComponentModel.Container();
+				if (Modules[i].Enabled && Modules[i].ModuleProgID != string.Empty)
+				{
+					try
+					{
+						Type moduleType = Type.GetTypeFromProgID(Modules[i].ModuleProgID, false);
+						// When the ProgID is not registered, the type is looked up by its
+						// ProgIdAttribute in this assembly instead.
+						if (moduleType == null)
+							moduleType = TryToFindInAssembly(Modules[i].ModuleProgID);
+						if (moduleType != null)
+						{
+							OBDELIXAddinAdditionalModule module = Activator.CreateInstance(moduleType) as OBDELIXAddinAdditionalModule;
+							if (module != null)
+							{
+								Modules[i].SetModule(module);
+								module.InitializeComponents();
+								foreach (Component component in module.GetContainer().Components)
+									obdelixComponents.Add(component);
+							}
+						}
+					}
+					catch {}
+				}
+			}
+
+			// Walks each single-bit host flag from 1 to 512; a host is skipped unless its bit is
+			// set in SupportedApps and the program is found installed.
+			for (int host = 1; host <= 512; host *= 2)
+			{
+				if (((int)SupportedApps & host) != host || !IsHostAppInstalled((OBDELIXOfficeHostApp)host))
+					continue;
+
+				RegistryKey addinKey = null;
+				try
+				{
+					// The add-in key is first switched to uninstall mode with LoadBehavior 0, so
+					// the host will not load the add-in while its controls are removed.
+					addinKey = Registry.CurrentUser.OpenSubKey(GetRegKey((OBDELIXOfficeHostApp)host, addinProgID), true);
+					if (addinKey != null)
+					{
+						addinKey.SetValue("OBDELIXStartMode", Consts.obdelixStartModeNames[IndexOfStartUp(OBDELIXStartMode.smUninstall)]);
+						addinKey.SetValue("LoadBehavior", 0);
+						addinKey.Close();
+					}
+				}
+				catch
+				{
+					if (addinKey != null)
+						addinKey.Close();
+				}
+
+				object app = null;
+				bool startedHere = false;
+				string appProgID = Consts.obdelixOfficeProgIDs[IndexOfApp((OBDELIXOfficeHostApp)host)];
+				try
+				{
+					// An already running instance is reused; only when none is active is one
+					// created, and startedHere records that, so that only an instance started here
+					// is quit afterwards.
+					try
+					{
+						startedHere = false;
+						app = Marshal.GetActiveObject(appProgID);
+					}
+					catch {}
+					try
+					{
+						if (app == null)
+						{
+							Type appType = Type.GetTypeFromProgID(appProgID, false);
+							app = Activator.CreateInstance(appType);
+							startedHere = true;
+						}
+					}
+					catch {}
+					if (app != null)
+					{
+						applicationObject = app;
+						SetHostApplication();
+						if (ac != null)
+						{
+							try
+							{
+								ac(this, (OBDELIXOfficeHostApp)host, app);
+							}
+							catch (Exception err)
+							{
+								DoError(err);
+							}
+						}
+						try
+						{
+							// Host flag 4 is skipped for command bar removal; its add-in key is
+							// still cleared below.
+							if (host != 4)
+							{
+								// Clearing first forces GetAppCommandBars to read the command bars
+								// of the host now in applicationObject, not the previous host's.
+								CommandBarsObj = null;
+								CommandBarsObj = GetAppCommandBars();
+								if (CommandBarsObj != null && obdelixComponents != null)
+								{
+									foreach (IComponent component in obdelixComponents.Components)
+									{
+										OBDELIXBuiltInControl builtInControl = component as OBDELIXBuiltInControl;
+										if (builtInControl != null)
+										{
+											builtInControl.AddinModule = this;
+											builtInControl.Uninstall();
+										}
+									}
+
+									object normalTemplate = null;
+									string templateName = string.Empty;
+									// For host flag 2 the NormalTemplate full name is read, so
+									// that each removed bar can also be deleted from that template
+									// through OrganizerDelete.
+									if (host == 2)
+									{
+										normalTemplate = applicationObject.GetType().InvokeMember("NormalTemplate", BindingFlags.GetProperty, null, applicationObject, null);
+										templateName = Convert.ToString(normalTemplate.GetType().InvokeMember("FullName", BindingFlags.GetProperty, null, normalTemplate, null));
+									}
+
+									foreach (IComponent component in obdelixComponents.Components)
+									{
+										// Outlook explorer and inspector bars and non-bar
+										// components are skipped here; only bars whose
+										// SupportedApps include the current HostType are
+										// uninstalled.
+										if (component is OBDELIXOlInspectorCommandBar || component is OBDELIXOlExplorerCommandBar || !(component is OBDELIXCommandBar))
+											continue;
+										OBDELIXCommandBar bar = component as OBDELIXCommandBar;
+										if ((bar.SupportedApps & HostType) == HostType)
+										{
+											bar.AddinModule = this;
+											bar.Uninstall();
+											if (normalTemplate != null)
+											{
+												string barName = bar.CommandBarName;
+												try
+												{
+													applicationObject.GetType().InvokeMember("OrganizerDelete", BindingFlags.InvokeMethod, null, applicationObject, new object[] { templateName, barName, 2 });
+												}
+												catch {}
+											}
+										}
+									}
+								}
+							}
+						}
+						finally
+						{
+							if (ad != null)
+							{
+								try
+								{
+									ad(this, (OBDELIXOfficeHostApp)host, app);
+								}
+								catch (Exception err)
+								{
+									DoError(err);
+								}
+							}
+							CommandBarsObj = null;
+							if (startedHere)
+								applicationObject.GetType().InvokeMember("Quit", BindingFlags.InvokeMethod, null, applicationObject, null);
+							Marshal.ReleaseComObject(app);
+							applicationObject = null;
+							app = null;
+						}
+					}
+				}
+				catch {}
+
+				// The add-in's subkey tree is deleted under the host's AddIns key, found by
+				// passing an empty ProgID, and also under HKLM when RegisterForAllUsers is set.
+				addinKey = null;
+				try
+				{
+					addinKey = Registry.CurrentUser.OpenSubKey(GetRegKey((OBDELIXOfficeHostApp)host, ""), true);
+					if (addinKey != null)
+					{
+						addinKey.DeleteSubKeyTree(addinProgID);
+						addinKey.Close();
+					}
+				}
+				catch
+				{
+					if (addinKey != null)
+						addinKey.Close();
+				}
+
+				if (RegisterForAllUsers)
+				{
+					addinKey = null;
+					try
+					{
+						addinKey = Registry.LocalMachine.OpenSubKey(GetRegKey((OBDELIXOfficeHostApp)host, ""), true);
+						if (addinKey != null)
+						{
+							addinKey.DeleteSubKeyTree(addinProgID);
+							addinKey.Close();
+						}
+					}
+					catch
+					{
+						if (addinKey != null)
+							addinKey.Close();
+					}
+				}
+			}
+		}
+
+	}
+
+}
