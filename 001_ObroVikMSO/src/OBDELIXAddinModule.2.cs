@@ -21,16 +21,12 @@ namespace ObroVik.MSO
 
 		/// <summary>
 		/// Runs once the host has finished loading. The order is fixed: read or seed the registry
-		/// start mode, take the host's command bars, raise OnStartup, do the host-specific setup,
-		/// raise OnInstalled, record the normal start mode, then hook the host's application
+		/// start mode, take the host's command bars, raise AddinInitialize, do the host-specific setup,
+		/// raise AddinStartupComplete, record the normal start mode, then hook the host's application
 		/// events.
 		/// </summary>
 		void Extensibility.IDTExtensibility2.OnStartupComplete(ref System.Array custom)
 		{
-			// Returns at once when the host name matches "Excel", so nothing below, including the
-			// Excel branch of the switch, runs for that host from this method.
-			if (Globals.CompareOBDELIXStrings(applicationName, "Excel")) return;
-
 			SetHostApplication();
 
 			RegistryKey	regKeyApp = null;
@@ -96,17 +92,17 @@ namespace ObroVik.MSO
 				DoError(er);
 			}
 
-			// Must come before OnStartup and before Install, so handlers and toolbar creation find
+			// Must come before AddinInitialize and before Install, so handlers and toolbar creation find
 			// the host's command bar collection. The setter releases any earlier COM reference.
 			CommandBarsObj = GetAppCommandBars();
 
 			// Each user event is wrapped so that an exception thrown by a handler goes to DoError
 			// and does not stop the rest of startup.
-			if (OnStartup != null)
+			if (AddinInitialize != null)
 			{
 				try 
 				{
-					OnStartup(this, EventArgs.Empty);
+					AddinInitialize(this, EventArgs.Empty);
 				}
 				catch(Exception er) 
 				{
@@ -148,11 +144,11 @@ namespace ObroVik.MSO
 				Install();
 			}
 
-			if (OnInstalled != null) 
+			if (AddinStartupComplete != null) 
 			{
 				try 
 				{
-					OnInstalled(this, EventArgs.Empty);
+					AddinStartupComplete(this, EventArgs.Empty);
 				}
 				catch(Exception er) 
 				{
@@ -216,9 +212,9 @@ namespace ObroVik.MSO
 							// Both references are released in finally, so an exception from a
 							// replayed handler still frees the COM objects.
 							if(windowsObj != null)
-								Marshal.ReleaseComObject(windowsObj);
+								Globals.ReleaseComObject(windowsObj);
                             if (currentWorkbook != null)
-                                Marshal.ReleaseComObject(currentWorkbook);
+                                Globals.ReleaseComObject(currentWorkbook);
 						}
 					}
 					break;
@@ -259,7 +255,7 @@ namespace ObroVik.MSO
 						{
 							wordEvents.DoNewDocument(doc);
 						}
-						Marshal.ReleaseComObject(docWrds);
+						Globals.ReleaseComObject(docWrds);
 					}
 					break;
 
@@ -369,17 +365,17 @@ namespace ObroVik.MSO
 		}
 
 		/// <summary>
-		/// OnShutdown is raised first, so handlers still have access to the command bars. MapPoint
+		/// AddinBeginShutdown is raised first, so handlers still have access to the command bars. MapPoint
 		/// commands are then removed, and for Publisher the registry records which non-temporary
 		/// items are no longer connected.
 		/// </summary>
 		void Extensibility.IDTExtensibility2.OnBeginShutdown(ref System.Array custom)
 		{
-			if (OnShutdown != null) 
+			if (AddinBeginShutdown != null) 
 			{
 				try
 				{
-					OnShutdown(this, EventArgs.Empty);
+					AddinBeginShutdown(this, EventArgs.Empty);
 				}
 				catch(Exception er) 
 				{
@@ -881,7 +877,7 @@ namespace ObroVik.MSO
 			{
 				if (icmdBars != null) 
 				{
-					Marshal.ReleaseComObject(icmdBars);
+					Globals.ReleaseComObject(icmdBars);
 				}
 				icmdBars = value as Microsoft.Office.Core._CommandBars;
 			}
@@ -1151,7 +1147,7 @@ namespace ObroVik.MSO
 													if (wTmpl != null) 
 													{
 														wTmpl.GetType().InvokeMember("Saved", BindingFlags.Instance | BindingFlags.Public | BindingFlags.SetProperty, null, wTmpl, new object[]{true});
-														Marshal.ReleaseComObject(wTmpl);
+														Globals.ReleaseComObject(wTmpl);
 													}
 												}
 												catch

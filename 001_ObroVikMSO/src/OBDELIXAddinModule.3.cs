@@ -213,7 +213,7 @@ namespace ObroVik.MSO
 				}
 				// The project object is fetched fresh on every tick, so it is released here each
 				// time.
-				Marshal.ReleaseComObject(currentProject);
+				Globals.ReleaseComObject(currentProject);
 			}
 			timerLocked = false;
 		}
@@ -308,11 +308,11 @@ namespace ObroVik.MSO
 						finally
 						{
 							if(win!=null)
-								Marshal.ReleaseComObject(win);
+								Globals.ReleaseComObject(win);
 							if(insp!=null)
-								Marshal.ReleaseComObject(insp);
+								Globals.ReleaseComObject(insp);
 							if(exp!=null)
-								Marshal.ReleaseComObject(exp);
+								Globals.ReleaseComObject(exp);
 						}
 					}
 					return applicationObject.GetType().InvokeMember("CommandBars", BindingFlags.GetProperty, null, applicationObject, null) as _CommandBars;
@@ -324,8 +324,8 @@ namespace ObroVik.MSO
 		{
 			OBDELIXErrorEventArgs eventArgs = new OBDELIXErrorEventArgs(e);
 			// A handler may set Handled to suppress the message box.
-			if(l!=null)
-				l(eventArgs);
+			if(OnError!=null)
+				OnError(eventArgs);
 			if(!eventArgs.Handled)
 				System.Windows.Forms.MessageBox.Show(string.Format("{0} error: the add-in has fired an exception. ", this.GetType().Name) + e.Message,
 					e.Source, System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -492,7 +492,7 @@ namespace ObroVik.MSO
 			RegistryKey key1 = null, key2 = null, key3 = null, key4 =  null;
 			try
 			{
-				key1 = Registry.CurrentUser.OpenSubKey(OBDELIXAddinModule.GetRegKey(applicationType, progID) + "\\CommandBars", true);
+				key1 = Registry.CurrentUser.OpenSubKey(GetRegKey(applicationType, progID) + "\\CommandBars", true);
 				if(key1!=null)
 				{
 					string barName = string.Empty;
@@ -521,7 +521,7 @@ namespace ObroVik.MSO
 									{
 										// Controls recorded against the stale bar are removed with
 										// it, searching the bar first and then all command bars.
-										key3 = Registry.CurrentUser.OpenSubKey(OBDELIXAddinModule.GetRegKey(applicationType, progID) + "\\Controls", true);
+										key3 = Registry.CurrentUser.OpenSubKey(GetRegKey(applicationType, progID) + "\\Controls", true);
 										if(key3!=null)
 										{
 											string ctrlName;
@@ -597,7 +597,7 @@ namespace ObroVik.MSO
 			key4 = null;
 			try
 			{
-				key1 = Registry.CurrentUser.OpenSubKey(OBDELIXAddinModule.GetRegKey(applicationType, progID) + "\\Controls", true);
+				key1 = Registry.CurrentUser.OpenSubKey(GetRegKey(applicationType, progID) + "\\Controls", true);
 				if(key1!=null)
 				{
 					string ctrlName = string.Empty;

@@ -262,7 +262,7 @@ namespace ObroVik.MSO
 				}
 				// When Parent fails or is not a folder, the loop ends and the last object is
 				// released by the ReleaseComObject after the loop.
-				Marshal.ReleaseComObject(folder);
+				Globals.ReleaseComObject(folder);
 				if (parent != null)
 				{
 					unknown = Marshal.GetIUnknownForObject(parent);
@@ -273,17 +273,17 @@ namespace ObroVik.MSO
 			}
 			if (fullName != string.Empty && fullName[0] == '\\')
 				fullName = fullName.Remove(0, 1);
-			Marshal.ReleaseComObject(folder);
+			Globals.ReleaseComObject(folder);
 			return fullName;
 		}
 
 		internal void DoNewInspector(object inspector, string folderName)
 		{
-			if (m != null)
+			if (OlNewInspector != null)
 			{
 				try
 				{
-					m(this, inspector, folderName);
+					OlNewInspector(this, inspector, folderName);
 				}
 				catch (Exception err)
 				{
@@ -294,11 +294,11 @@ namespace ObroVik.MSO
 
 		internal void DoInspectorActivate(object inspector, string folderName)
 		{
-			if (n != null)
+			if (OlInspectorActivate != null)
 			{
 				try
 				{
-					n(this, inspector, folderName);
+					OlInspectorActivate(this, inspector, folderName);
 				}
 				catch (Exception err)
 				{
@@ -309,11 +309,11 @@ namespace ObroVik.MSO
 
 		internal void DoInspectorDeactivate(object inspector, string folderName)
 		{
-			if (o != null)
+			if (OlInspectorDeactivate != null)
 			{
 				try
 				{
-					o(this, inspector, folderName);
+					OlInspectorDeactivate(this, inspector, folderName);
 				}
 				catch (Exception err)
 				{
@@ -324,11 +324,11 @@ namespace ObroVik.MSO
 
 		internal void DoInspectorClose(object inspector, string folderName, int itemClass)
 		{
-			if (p != null)
+			if (OlInspectorClose != null)
 			{
 				try
 				{
-					p(this, inspector, folderName);
+					OlInspectorClose(this, inspector, folderName);
 				}
 				catch (Exception err)
 				{
@@ -339,11 +339,11 @@ namespace ObroVik.MSO
 
 		internal void DoNewExplorer(object explorer)
 		{
-			if (q != null)
+			if (OlNewExplorer != null)
 			{
 				try
 				{
-					q(this, explorer);
+					OlNewExplorer(this, explorer);
 				}
 				catch (Exception err)
 				{
@@ -354,11 +354,11 @@ namespace ObroVik.MSO
 
 		internal void DoExplorerActivate(object explorer)
 		{
-			if (r != null)
+			if (OlExplorerActivate != null)
 			{
 				try
 				{
-					r(this, explorer);
+					OlExplorerActivate(this, explorer);
 				}
 				catch (Exception err)
 				{
@@ -369,11 +369,11 @@ namespace ObroVik.MSO
 
 		internal void DoExplorerFolderSwitch(object explorer)
 		{
-			if (s != null)
+			if (OlExplorerFolderSwitch != null)
 			{
 				try
 				{
-					s(this, explorer);
+					OlExplorerFolderSwitch(this, explorer);
 				}
 				catch (Exception err)
 				{
@@ -384,11 +384,11 @@ namespace ObroVik.MSO
 
 		internal void DoExplorerClose(object explorer)
 		{
-			if (u != null)
+			if (OlExplorerClose != null)
 			{
 				try
 				{
-					u(this, explorer);
+					OlExplorerClose(this, explorer);
 				}
 				catch (Exception err)
 				{
@@ -399,13 +399,13 @@ namespace ObroVik.MSO
 
 		internal void DoExplorerBeforeFolderSwitch(object explorer, object newFolder, ref bool cancel)
 		{
-			if (v != null)
+			if (OlExplorerBeforeFolderSwitch != null)
 			{
 				try
 				{
 					// Cancel is copied back so a handler can veto the folder switch.
 					OBDELIXOlExplorerBeforeFolderSwitchEventArgs args = new OBDELIXOlExplorerBeforeFolderSwitchEventArgs(explorer, newFolder, cancel);
-					v(this, args);
+					OlExplorerBeforeFolderSwitch(this, args);
 					cancel = args.Cancel;
 				}
 				catch (Exception err)
@@ -417,11 +417,11 @@ namespace ObroVik.MSO
 
 		internal void DoExplorerViewSwitch(object explorer)
 		{
-			if (w != null)
+			if (OlExplorerViewSwitch != null)
 			{
 				try
 				{
-					w(this, explorer);
+					OlExplorerViewSwitch(this, explorer);
 				}
 				catch (Exception err)
 				{
@@ -432,13 +432,13 @@ namespace ObroVik.MSO
 
 		internal void DoExplorerBeforeViewSwitch(object explorer, object newView, ref bool cancel)
 		{
-			if (z != null)
+			if (OlExplorerBeforeViewSwitch != null)
 			{
 				try
 				{
 					// Cancel is copied back so a handler can veto the view switch.
 					OBDELIXOlExplorerBeforeViewSwitchEventArgs args = new OBDELIXOlExplorerBeforeViewSwitchEventArgs(explorer, newView, cancel);
-					z(this, args);
+					OlExplorerBeforeViewSwitch(this, args);
 					cancel = args.Cancel;
 				}
 				catch (Exception err)
@@ -450,11 +450,11 @@ namespace ObroVik.MSO
 
 		internal void DoExplorerDeactivate(object explorer)
 		{
-			if (aa != null)
+			if (OlExplorerDeactivate != null)
 			{
 				try
 				{
-					aa(this, explorer);
+					OlExplorerDeactivate(this, explorer);
 				}
 				catch (Exception err)
 				{
@@ -465,11 +465,11 @@ namespace ObroVik.MSO
 
 		internal void DoExplorerSelectionChange(object explorer)
 		{
-			if (ab != null)
+			if (OlExplorerSelectionChange != null)
 			{
 				try
 				{
-					ab(this, explorer);
+					OlExplorerSelectionChange(this, explorer);
 				}
 				catch (Exception err)
 				{
@@ -813,11 +813,11 @@ namespace ObroVik.MSO
 					{
 						applicationObject = app;
 						SetHostApplication();
-						if (ac != null)
+						if (BeforeUninstallControls != null)
 						{
 							try
 							{
-								ac(this, (OBDELIXOfficeHostApp)host, app);
+								BeforeUninstallControls(this, (OBDELIXOfficeHostApp)host, app);
 							}
 							catch (Exception err)
 							{
@@ -886,11 +886,11 @@ namespace ObroVik.MSO
 						}
 						finally
 						{
-							if (ad != null)
+							if (AfterUninstallControls != null)
 							{
 								try
 								{
-									ad(this, (OBDELIXOfficeHostApp)host, app);
+									AfterUninstallControls(this, (OBDELIXOfficeHostApp)host, app);
 								}
 								catch (Exception err)
 								{
@@ -900,7 +900,7 @@ namespace ObroVik.MSO
 							CommandBarsObj = null;
 							if (startedHere)
 								applicationObject.GetType().InvokeMember("Quit", BindingFlags.InvokeMethod, null, applicationObject, null);
-							Marshal.ReleaseComObject(app);
+							Globals.ReleaseComObject(app);
 							applicationObject = null;
 							app = null;
 						}

@@ -50,8 +50,8 @@ namespace ObroVik.MSO
 
             // The temporary explorer is closed before its COM references are released.
             explObj.GetType().InvokeMember("Close", BindingFlags.InvokeMethod, null, explObj, null);
-            Marshal.ReleaseComObject(explObj);
-            Marshal.ReleaseComObject(defFolderObj);
+            Globals.ReleaseComObject(explObj);
+            Globals.ReleaseComObject(defFolderObj);
         }
 
         private void RemoveOutlookInspectorCommandBars(OlItemType itemType)
@@ -79,8 +79,8 @@ namespace ObroVik.MSO
             // references are released.
             item.GetType().InvokeMember("Close", BindingFlags.InvokeMethod, null, item, new object[] { 1 });
             insp.GetType().InvokeMember("Close", BindingFlags.InvokeMethod, null, insp, new object[] { 1 });
-            Marshal.ReleaseComObject(insp);
-            Marshal.ReleaseComObject(item);
+            Globals.ReleaseComObject(insp);
+            Globals.ReleaseComObject(item);
         }
 
         #endregion
@@ -123,7 +123,7 @@ namespace ObroVik.MSO
                                 sucess = false;
                                 // The running instance is released at once so that this check does
                                 // not itself keep the host alive.
-                                Marshal.ReleaseComObject(obj);
+                                Globals.ReleaseComObject(obj);
                                 String warningMsg = "You have " + Consts.obdelixOfficeAppNames[IndexOfApp((ObroVik.MSO.OBDELIXOfficeHostApp)i)] + 
                                                     " runing at the moment. Please close the application.";
 
@@ -665,7 +665,7 @@ namespace ObroVik.MSO
                     // Dispose only releases the connection point; Unadvise is done in
                     // RemoveConnection.
                     if (m_oConnectionPoint != null)
-                        Marshal.ReleaseComObject(m_oConnectionPoint);
+                        Globals.ReleaseComObject(m_oConnectionPoint);
                 }
 
                 GC.SuppressFinalize(this);
@@ -721,7 +721,7 @@ namespace ObroVik.MSO
                     }
                     catch {}
 
-                    Marshal.ReleaseComObject(m_oConnectionPoint);
+                    Globals.ReleaseComObject(m_oConnectionPoint);
 
                     m_oConnectionPoint = null;
                     m_Cookie = 0;

@@ -74,7 +74,7 @@ namespace ObroVik.MSO
 					disposed = true;
 					this.owner = null;
 					if(m_oConnectionPoint != null)
-						Marshal.ReleaseComObject(m_oConnectionPoint);
+						Globals.ReleaseComObject(m_oConnectionPoint);
 				}
 
 				GC.SuppressFinalize(this);
@@ -142,7 +142,7 @@ namespace ObroVik.MSO
 						m_oConnectionPoint.Unadvise(m_Cookie);
 					}
 					catch{}
-					Marshal.ReleaseComObject(m_oConnectionPoint);
+					Globals.ReleaseComObject(m_oConnectionPoint);
 					m_oConnectionPoint = null;
 					m_Cookie = 0;
 				}
@@ -180,7 +180,7 @@ namespace ObroVik.MSO
 					disposed = true;
 					this.owner = null;
 					if(m_oConnectionPoint != null)
-						Marshal.ReleaseComObject(m_oConnectionPoint);
+						Globals.ReleaseComObject(m_oConnectionPoint);
 				}
 
 				GC.SuppressFinalize(this);
@@ -225,7 +225,7 @@ namespace ObroVik.MSO
 						m_oConnectionPoint.Unadvise(m_Cookie);
 					}
 					catch{}
-					Marshal.ReleaseComObject(m_oConnectionPoint);
+					Globals.ReleaseComObject(m_oConnectionPoint);
 					m_oConnectionPoint = null;
 					m_Cookie = 0;
 				}
@@ -250,7 +250,7 @@ namespace ObroVik.MSO
 				catch{}
 				finally	
 				{
-					if(oInsp != null) Marshal.ReleaseComObject(oInsp);
+					if(oInsp != null) Globals.ReleaseComObject(oInsp);
 				}
 
 				if(events != null)
@@ -453,9 +453,9 @@ namespace ObroVik.MSO
 					disposed = true;
 					this.owner = null;
 					if(_explorers != null)
-						Marshal.ReleaseComObject(_explorers);
+						Globals.ReleaseComObject(_explorers);
 					if(m_oConnectionPoint != null)
-						Marshal.ReleaseComObject(m_oConnectionPoint);
+						Globals.ReleaseComObject(m_oConnectionPoint);
 				}
 
 				GC.SuppressFinalize(this);
@@ -518,7 +518,7 @@ namespace ObroVik.MSO
 						explorerList.Clear();
 					}
 					catch{}
-					Marshal.ReleaseComObject(m_oConnectionPoint);
+					Globals.ReleaseComObject(m_oConnectionPoint);
 					m_oConnectionPoint = null;
 					m_Cookie = 0;
 				}
@@ -628,9 +628,9 @@ namespace ObroVik.MSO
 					this.owner = null;
 					commandBarsUpdate.Dispose();
 					if(_explorer != null)
-						Marshal.ReleaseComObject(_explorer);
+						Globals.ReleaseComObject(_explorer);
 					if(m_oConnectionPoint != null)
-						Marshal.ReleaseComObject(m_oConnectionPoint);
+						Globals.ReleaseComObject(m_oConnectionPoint);
 				}
 
 				GC.SuppressFinalize(this);
@@ -690,7 +690,7 @@ namespace ObroVik.MSO
 						m_oConnectionPoint.Unadvise(m_Cookie);
 					}
 					catch{}
-					Marshal.ReleaseComObject(m_oConnectionPoint);
+					Globals.ReleaseComObject(m_oConnectionPoint);
 					m_oConnectionPoint = null;
 					m_Cookie = 0;
 				}
@@ -808,8 +808,8 @@ namespace ObroVik.MSO
 					{
 						// Only the temporary explorer and folder fetched here are released. The
 						// helper's own _explorer reference stays alive until Dispose.
-						if(folderTmp != null) Marshal.ReleaseComObject(folderTmp);
-						if(explorerTmp != null) Marshal.ReleaseComObject(explorerTmp);
+						if(folderTmp != null) Globals.ReleaseComObject(folderTmp);
+						if(explorerTmp != null) Globals.ReleaseComObject(explorerTmp);
 					}
 					foreach(System.ComponentModel.IComponent obj in owner.Owner.GetCommandBarByNameList().GetValueList())
 					{

@@ -71,9 +71,9 @@ namespace ObroVik.MSO
 					this.disposed = true;
 					this.owner = null;
 					if (this._inspectors != null)
-						Marshal.ReleaseComObject(this._inspectors);
+						Globals.ReleaseComObject(this._inspectors);
 					if (this.m_oConnectionPoint != null)
-						Marshal.ReleaseComObject(this.m_oConnectionPoint);
+						Globals.ReleaseComObject(this.m_oConnectionPoint);
 				}
 				// Runs on every call, so the finalizer is also suppressed when Dispose has already
 				// run.
@@ -175,7 +175,7 @@ namespace ObroVik.MSO
 					catch{}
 					
 					//Release the connection point
-					Marshal.ReleaseComObject(this.m_oConnectionPoint);
+					Globals.ReleaseComObject(this.m_oConnectionPoint);
 					this.m_oConnectionPoint = null;
 					this.m_Cookie = 0;
 				}
@@ -212,7 +212,7 @@ namespace ObroVik.MSO
 				catch{}
 				// The item is only read for its Class and is released at once; the sink reads
 				// CurrentItem again when it needs it.
-				System.Runtime.InteropServices.Marshal.ReleaseComObject(oItem);
+				Globals.ReleaseComObject(oItem);
 				
 				OBDELIXOlInspectorItemTypes inspectorItemTypes = OBDELIXOlInspectorItemTypes.olRecipient 
 					| OBDELIXOlInspectorItemTypes.olAppointment
@@ -243,7 +243,7 @@ namespace ObroVik.MSO
 					// reference is released at once because it is only read to test for it.
 					if (oCommandBars != null)
 					{
-						Marshal.ReleaseComObject(oCommandBars);
+						Globals.ReleaseComObject(oCommandBars);
 						OlInspectorEvents_BaseLogic newInspectorEvents;
 						// Host versions whose string contains "11.0" or "10.0" get the sink for
 						// the newer inspector event interface, which returns an int from each
@@ -355,9 +355,9 @@ namespace ObroVik.MSO
 					this.m_Cookie = 0;
 					this.installedCommandBars.Clear();
 					if (this.olInspector != null)
-						Marshal.ReleaseComObject(this.olInspector);
+						Globals.ReleaseComObject(this.olInspector);
 					if (this.m_oConnectionPoint != null)
-						Marshal.ReleaseComObject(this.m_oConnectionPoint);
+						Globals.ReleaseComObject(this.m_oConnectionPoint);
 				}
 				GC.SuppressFinalize(this);
 			}
@@ -443,7 +443,7 @@ namespace ObroVik.MSO
 																				, null
 																			);
 								this.folderName = owner.Owner.GetFullFolderName(oFolder);
-								System.Runtime.InteropServices.Marshal.ReleaseComObject(oExpl);
+								Globals.ReleaseComObject(oExpl);
 							}
 						}
 						cpc = null;
@@ -474,7 +474,7 @@ namespace ObroVik.MSO
 					catch{}
 
 					//Release the connection point
-					Marshal.ReleaseComObject(this.m_oConnectionPoint);
+					Globals.ReleaseComObject(this.m_oConnectionPoint);
 					this.m_oConnectionPoint = null;
 					this.m_Cookie = 0;
 				}
@@ -526,7 +526,7 @@ namespace ObroVik.MSO
 													, oItem
 													, null
 												));
-										Marshal.ReleaseComObject(oItem);
+										Globals.ReleaseComObject(oItem);
 										// The bar is hidden when its folder does not match or the
 										// item type does not match. A bar matches every folder
 										// when its FolderName is empty or "*". Otherwise the
@@ -553,7 +553,7 @@ namespace ObroVik.MSO
 									{
 										if (oItem != null)
 										{
-											Marshal.ReleaseComObject(oItem);
+											Globals.ReleaseComObject(oItem);
 										}
 										owner.Owner.DoError(ex);
 										continue;
@@ -829,9 +829,9 @@ namespace ObroVik.MSO
 					this.disposed = true;
 					this.owner = null;
 					if (this._namespace != null)
-						Marshal.ReleaseComObject(this._namespace);
+						Globals.ReleaseComObject(this._namespace);
 					if (this.m_oConnectionPoint != null)
-						Marshal.ReleaseComObject(this.m_oConnectionPoint);
+						Globals.ReleaseComObject(this.m_oConnectionPoint);
 				}
 				GC.SuppressFinalize(this);
 			}
@@ -900,7 +900,7 @@ namespace ObroVik.MSO
 					catch{}
 
 					//Release the connection point
-					Marshal.ReleaseComObject(this.m_oConnectionPoint);
+					Globals.ReleaseComObject(this.m_oConnectionPoint);
 					this.m_oConnectionPoint = null;
 					this.m_Cookie = 0;
 				}
@@ -1018,7 +1018,7 @@ namespace ObroVik.MSO
 					this.disposed = true;
 					this.owner = null;
 					if (this.m_oConnectionPoint != null)
-						Marshal.ReleaseComObject(this.m_oConnectionPoint);
+						Globals.ReleaseComObject(this.m_oConnectionPoint);
 				}
 				GC.SuppressFinalize(this);
 			}
@@ -1086,7 +1086,7 @@ namespace ObroVik.MSO
 					catch{}
 
 					//Release the connection point
-					Marshal.ReleaseComObject(this.m_oConnectionPoint);
+					Globals.ReleaseComObject(this.m_oConnectionPoint);
 					this.m_oConnectionPoint = null;
 					this.m_Cookie = 0;
 				}
@@ -1172,7 +1172,7 @@ namespace ObroVik.MSO
 					this.events.DoSheetChange(sheet, range);
 				}
 				Globals.ReleaseComObject(sheet);
-				Marshal.ReleaseComObject(range);
+				Globals.ReleaseComObject(range);
 			}
 
 			internal void DoWorkbookOpen(object workbook)

@@ -67,7 +67,7 @@ namespace ObroVik.MSO
 					this.disposed = true;
 					this.owner = null;
 					if (this.m_oConnectionPoint != null)
-						Marshal.ReleaseComObject(this.m_oConnectionPoint);
+						Globals.ReleaseComObject(this.m_oConnectionPoint);
 				}
 				// Runs on every call, so finalization is suppressed even when the object was
 				// already disposed.
@@ -136,7 +136,7 @@ namespace ObroVik.MSO
 					catch
 					{
 					}
-					Marshal.ReleaseComObject(this.m_oConnectionPoint);
+					Globals.ReleaseComObject(this.m_oConnectionPoint);
 					this.m_oConnectionPoint = null;
 					// Only with the cookie back at 0 will a later ConnectTo try again.
 					this.m_Cookie = 0;
@@ -296,7 +296,7 @@ namespace ObroVik.MSO
 					this.disposed = true;
 					this.owner = null;
 					if (this.m_oConnectionPoint != null)
-						Marshal.ReleaseComObject(this.m_oConnectionPoint);
+						Globals.ReleaseComObject(this.m_oConnectionPoint);
 				}
 				GC.SuppressFinalize(this);
 			}
@@ -343,7 +343,7 @@ namespace ObroVik.MSO
 					catch
 					{
 					}
-					Marshal.ReleaseComObject(this.m_oConnectionPoint);
+					Globals.ReleaseComObject(this.m_oConnectionPoint);
 					this.m_oConnectionPoint = null;
 					// A cookie of 0 lets ConnectTo connect again.
 					this.m_Cookie = 0;
@@ -396,7 +396,7 @@ namespace ObroVik.MSO
 			{
 				if (this.events != null)
 					this.events.DoPresentationOpen(Presentation);
-				Marshal.ReleaseComObject(Presentation);
+				Globals.ReleaseComObject(Presentation);
 				return 0;
 			}
 			int IPowerPointApplicationEvents.NewPresentation(object Presentation)
@@ -581,7 +581,7 @@ namespace ObroVik.MSO
 					this.disposed = true;
 					this.owner = null;
 					if (this.m_oConnectionPoint != null)
-						Marshal.ReleaseComObject(this.m_oConnectionPoint);
+						Globals.ReleaseComObject(this.m_oConnectionPoint);
 				}
 				GC.SuppressFinalize(this);
 			}
@@ -627,7 +627,7 @@ namespace ObroVik.MSO
 					catch
 					{
 					}
-					Marshal.ReleaseComObject(this.m_oConnectionPoint);
+					Globals.ReleaseComObject(this.m_oConnectionPoint);
 					this.m_oConnectionPoint = null;
 					this.m_Cookie = 0;
 				}

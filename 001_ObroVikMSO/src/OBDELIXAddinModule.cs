@@ -232,7 +232,7 @@ namespace ObroVik.MSO
 
 			// The command bars reference is released once and the field is left set. Calling this
 			// method again would hit a released RCW, which the disposed flag prevents.
-			if (this.icmdBars != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(icmdBars);
+			if (this.icmdBars != null) Globals.ReleaseComObject(icmdBars);
 
 			// The lookup tables only drop their entries. The lists themselves stay allocated,
 			// because the constructor created them and they are never set to null.
@@ -264,7 +264,7 @@ namespace ObroVik.MSO
 				if(this.applicationType == OBDELIXOfficeHostApp.ohaOutlook ||
 					this.applicationType == OBDELIXOfficeHostApp.ohaFrontPage)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(applicationObject);
+					Globals.ReleaseComObject(applicationObject);
 				}
 			}
 			// Cleared unconditionally so no later call reaches the host through a released or

@@ -282,7 +282,7 @@ namespace ObroVik.MSO {
 
 				m_Cookie = 0;
 				this.xlWorksheetObj = null;
-				Marshal.ReleaseComObject(m_oConnectionPoint);
+				Globals.ReleaseComObject(m_oConnectionPoint);
 			}
 		}
 		#endregion
@@ -316,7 +316,7 @@ namespace ObroVik.MSO {
 			}
 			catch(Exception exception){module.DoError(exception);}
 			finally	{
-				Marshal.ReleaseComObject(target);
+				Globals.ReleaseComObject(target);
 			}
 		}
 
@@ -332,7 +332,7 @@ namespace ObroVik.MSO {
 			}
 			catch(Exception exception){module.DoError(exception);}
 			finally	{
-				Marshal.ReleaseComObject(target);
+				Globals.ReleaseComObject(target);
 			}
 		}
 		
@@ -344,7 +344,7 @@ namespace ObroVik.MSO {
 			}
 			catch(Exception exception){module.DoError(exception);}
 			finally	{
-				Marshal.ReleaseComObject(target);
+				Globals.ReleaseComObject(target);
 			}
 		}
 
@@ -375,7 +375,7 @@ namespace ObroVik.MSO {
 			}
 			catch(Exception exception){module.DoError(exception);}
 			finally	{
-				Marshal.ReleaseComObject(target);
+				Globals.ReleaseComObject(target);
 			}
 		}
 
@@ -385,7 +385,7 @@ namespace ObroVik.MSO {
 			}
 			catch(Exception exception){module.DoError(exception);}
 			finally	{
-				Marshal.ReleaseComObject(target);
+				Globals.ReleaseComObject(target);
 			}
 		}
 
@@ -395,7 +395,7 @@ namespace ObroVik.MSO {
 			}
 			catch(Exception exception){module.DoError(exception);}
 			finally	{
-				Marshal.ReleaseComObject(target);
+				Globals.ReleaseComObject(target);
 			}
 		}
 	}

@@ -58,7 +58,7 @@ namespace ObroVik.MSO
 			}
 			finally
 			{
-				Marshal.ReleaseComObject(folder);
+				Globals.ReleaseComObject(folder);
 			}
 		}
 
@@ -74,7 +74,7 @@ namespace ObroVik.MSO
 			}
 			finally
 			{
-				Marshal.ReleaseComObject(folder);
+				Globals.ReleaseComObject(folder);
 			}
 		}
 			
@@ -156,8 +156,8 @@ namespace ObroVik.MSO
             
 				// The folder came from the caller, so it is only dropped, never released here.
 				olFolderObj = null;
-				System.Runtime.InteropServices.Marshal.ReleaseComObject(olFolders);
-				System.Runtime.InteropServices.Marshal.ReleaseComObject(m_oConnectionPoint);
+				Globals.ReleaseComObject(olFolders);
+				Globals.ReleaseComObject(m_oConnectionPoint);
 			}
 		}
 

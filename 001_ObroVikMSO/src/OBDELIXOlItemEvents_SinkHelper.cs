@@ -40,7 +40,7 @@ namespace ObroVik.MSO {
 				// The RCW for the argument is released in finally, so it is freed even when the
 				// handler throws. Handlers must not keep the attachment reference past the call,
 				// because it is dead after return.
-				Marshal.ReleaseComObject(attachment);
+				Globals.ReleaseComObject(attachment);
 			}
 		}
 	
@@ -53,7 +53,7 @@ namespace ObroVik.MSO {
 			catch(Exception exception){module.DoError(exception);}
 			finally
 			{
-				Marshal.ReleaseComObject(attachment);
+				Globals.ReleaseComObject(attachment);
 			}
 		}
 	
@@ -72,7 +72,7 @@ namespace ObroVik.MSO {
 			catch(Exception exception){module.DoError(exception);}
 			finally
 			{
-				Marshal.ReleaseComObject(attachment);
+				Globals.ReleaseComObject(attachment);
 			}
 		}
 	
@@ -116,8 +116,8 @@ namespace ObroVik.MSO {
 			catch(Exception exception){module.DoError(exception);}
 			finally
 			{
-				Marshal.ReleaseComObject(action);
-				Marshal.ReleaseComObject(response);
+				Globals.ReleaseComObject(action);
+				Globals.ReleaseComObject(response);
 			}
 		}
 	
@@ -149,7 +149,7 @@ namespace ObroVik.MSO {
 			catch(Exception exception){module.DoError(exception);}
 			finally
 			{
-				Marshal.ReleaseComObject(forward);
+				Globals.ReleaseComObject(forward);
 			}
 		}
 	
@@ -197,7 +197,7 @@ namespace ObroVik.MSO {
 			catch(Exception exception){module.DoError(exception);}
 			finally
 			{
-				Marshal.ReleaseComObject(response);
+				Globals.ReleaseComObject(response);
 			}
 		}
 	
@@ -212,7 +212,7 @@ namespace ObroVik.MSO {
 			catch(Exception exception){module.DoError(exception);}
 			finally
 			{
-				Marshal.ReleaseComObject(response);
+				Globals.ReleaseComObject(response);
 			}
 		}
 	
@@ -266,7 +266,7 @@ namespace ObroVik.MSO {
 			catch(Exception exception){module.DoError(exception);}
 			finally
 			{
-				Marshal.ReleaseComObject(attachment);
+				Globals.ReleaseComObject(attachment);
 			}
 		}
 	
@@ -279,7 +279,7 @@ namespace ObroVik.MSO {
 			catch(Exception exception){module.DoError(exception);}
 			finally
 			{
-				Marshal.ReleaseComObject(attachment);
+				Globals.ReleaseComObject(attachment);
 			}
 		}
 	
@@ -294,7 +294,7 @@ namespace ObroVik.MSO {
 			catch(Exception exception){module.DoError(exception);}
 			finally
 			{
-				Marshal.ReleaseComObject(attachment);
+				Globals.ReleaseComObject(attachment);
 			}
 		}
 	
@@ -331,8 +331,8 @@ namespace ObroVik.MSO {
 			catch(Exception exception){module.DoError(exception);}
 			finally
 			{
-				Marshal.ReleaseComObject(action);
-				Marshal.ReleaseComObject(response);
+				Globals.ReleaseComObject(action);
+				Globals.ReleaseComObject(response);
 			}
 		}
 	
@@ -356,7 +356,7 @@ namespace ObroVik.MSO {
 			catch(Exception exception){module.DoError(exception);}
 			finally
 			{
-				Marshal.ReleaseComObject(forward);
+				Globals.ReleaseComObject(forward);
 			}
 		}
 	
@@ -400,7 +400,7 @@ namespace ObroVik.MSO {
 			catch(Exception exception){module.DoError(exception);}
 			finally
 			{
-				Marshal.ReleaseComObject(response);
+				Globals.ReleaseComObject(response);
 			}
 		}
 	
@@ -415,7 +415,7 @@ namespace ObroVik.MSO {
 			catch(Exception exception){module.DoError(exception);}
 			finally
 			{
-				Marshal.ReleaseComObject(response);
+				Globals.ReleaseComObject(response);
 			}
 		}
 	
@@ -455,7 +455,7 @@ namespace ObroVik.MSO {
 			catch(Exception exception){module.DoError(exception);}
 			finally
 			{
-				Marshal.ReleaseComObject(item);
+				Globals.ReleaseComObject(item);
 			}
 		}
 	}

@@ -62,7 +62,7 @@ namespace ObroVik.MSO
 			}
 			finally
 			{
-				Marshal.ReleaseComObject(item);
+				Globals.ReleaseComObject(item);
 			}
 		}
 			
@@ -78,7 +78,7 @@ namespace ObroVik.MSO
 			}
 			finally
 			{
-				Marshal.ReleaseComObject(item);
+				Globals.ReleaseComObject(item);
 			}
 		}
 			
@@ -200,9 +200,9 @@ namespace ObroVik.MSO
 			{
 				// Release the COM members
 				if (olMapi != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(olMapi);
+					Globals.ReleaseComObject(olMapi);
 				if (olApp != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(olApp);
+					Globals.ReleaseComObject(olApp);
 			}
 			
 			return connected;
@@ -218,10 +218,10 @@ namespace ObroVik.MSO
 					try{m_oConnectionPoint.Unadvise(m_Cookie);}catch{}
 					m_Cookie = 0;
             
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(olItems);
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(m_oConnectionPoint);
+					Globals.ReleaseComObject(olItems);
+					Globals.ReleaseComObject(m_oConnectionPoint);
 					if(owner4Folder)
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(olFolderObj);
+						Globals.ReleaseComObject(olFolderObj);
 					olFolderObj = null;
 				}
 			}

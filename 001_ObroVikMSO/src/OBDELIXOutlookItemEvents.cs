@@ -216,7 +216,7 @@ namespace ObroVik.MSO
 					m_Cookie = 0;    
 					// The item is only dropped, not released; it still belongs to the caller.
 					olItemObj = null;
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(m_oConnectionPoint);
+					Globals.ReleaseComObject(m_oConnectionPoint);
 				}	
 			}
 			finally

@@ -102,7 +102,7 @@ namespace ObroVik.MSO
                     disposed = true;
                     owner = null;
                     if (m_oConnectionPoint != null)
-                        Marshal.ReleaseComObject(m_oConnectionPoint);
+                        Globals.ReleaseComObject(m_oConnectionPoint);
                 }
                 System.GC.SuppressFinalize(this);
             }
@@ -162,7 +162,7 @@ namespace ObroVik.MSO
                     catch 
                     {
                     }
-                    Marshal.ReleaseComObject(m_oConnectionPoint);
+                    Globals.ReleaseComObject(m_oConnectionPoint);
                     m_oConnectionPoint = null;
                     m_Cookie = 0;
                 }
@@ -228,7 +228,7 @@ namespace ObroVik.MSO
                     disposed = true;
                     owner = null;
                     if (m_oConnectionPoint != null)
-                        Marshal.ReleaseComObject(m_oConnectionPoint);
+                        Globals.ReleaseComObject(m_oConnectionPoint);
                 }
                 System.GC.SuppressFinalize(this);
             }
@@ -274,7 +274,7 @@ namespace ObroVik.MSO
                     catch
                     {
                     }
-                    Marshal.ReleaseComObject(m_oConnectionPoint);
+                    Globals.ReleaseComObject(m_oConnectionPoint);
                     m_oConnectionPoint = null;
                     m_Cookie = 0;
                 }
@@ -412,7 +412,7 @@ namespace ObroVik.MSO
                     disposed = true;
                     owner = null;
                     if (m_oConnectionPoint != null)
-                        Marshal.ReleaseComObject(m_oConnectionPoint);
+                        Globals.ReleaseComObject(m_oConnectionPoint);
                 }
                 System.GC.SuppressFinalize(this);
             }
@@ -454,7 +454,7 @@ namespace ObroVik.MSO
                     catch
                     {
                     }
-                    Marshal.ReleaseComObject(m_oConnectionPoint);
+                    Globals.ReleaseComObject(m_oConnectionPoint);
                     m_oConnectionPoint = null;
                     m_Cookie = 0;
                 }
@@ -592,7 +592,7 @@ namespace ObroVik.MSO
             if (disposing)
             {
                 if (control != null)
-                    Marshal.ReleaseComObject(control);
+                    Globals.ReleaseComObject(control);
                 commandBar = null;
             }
             base.Dispose( disposing );
@@ -734,7 +734,7 @@ namespace ObroVik.MSO
                     catch
                     {
                         Disconnect();
-                        Marshal.ReleaseComObject(ControlObj);
+                        Globals.ReleaseComObject(ControlObj);
                         ControlObj = null;
                     }
                 return isConnectedControl;
@@ -837,7 +837,7 @@ namespace ObroVik.MSO
                     AddinModule.DoError(ex);
                 }
             }
-            Marshal.ReleaseComObject(button);
+            Globals.ReleaseComObject(button);
         }
         /// <summary>
         /// A combo box change has no handled flag, so DisableStandardAction has no effect on combo
@@ -857,7 +857,7 @@ namespace ObroVik.MSO
                     AddinModule.DoError(ex);
                 }
             }
-            Marshal.ReleaseComObject(combo);
+            Globals.ReleaseComObject(combo);
         }
         #endregion //Built-in control handler
         /// <summary>
@@ -893,7 +893,7 @@ namespace ObroVik.MSO
                 if (IsConnected)
                 {
                     (ControlObj as Microsoft.Office.Core.CommandBarControl).Reset();
-                    Marshal.ReleaseComObject(ControlObj);
+                    Globals.ReleaseComObject(ControlObj);
                     ControlObj = null;
                 }
             }
