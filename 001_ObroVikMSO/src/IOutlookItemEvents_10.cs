@@ -1,0 +1,33 @@
+using System.Runtime.InteropServices;
+
+namespace ObroVik.MSO
+{
+	/// <summary>
+	/// Outlook's ItemEvents_10 event interface (Outlook 2002 and 2003), on which
+	/// OBDELIXOlItemEvents_10_SinkHelper receives the events of one Outlook item. The sink advises
+	/// on the connection point of this IID and implements each member, named after the host event
+	/// it receives, explicitly.
+	/// </summary>
+	[ComVisible(true)]
+	[Guid("0006302B-0000-0000-C000-000000000046")]
+	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+	public interface IOutlookItemEvents_10
+	{
+		void AttachmentAdd(object attachment);
+		void AttachmentRead(object attachment);
+		void BeforeAttachmentSave(object attachment, ref bool cancel);
+		void BeforeCheckNames(ref bool cancel);
+		void Close(ref bool cancel);
+		void CustomAction(object action, object response, ref bool cancel);
+		void CustomPropertyChange(string name);
+		void Forward(object forward, ref bool cancel);
+		void Open(ref bool cancel);
+		void PropertyChange(string name);
+		void Read();
+		void Reply(object response, ref bool cancel);
+		void ReplyAll(object response, ref bool cancel);
+		void Send(ref bool cancel);
+		void Write(ref bool cancel);
+		void BeforeDelete(object item, ref bool cancel);
+	}
+}
