@@ -156,9 +156,8 @@ namespace ObroVik.MSO
 				}
 			}
 
-			// Reopened writable. Once any first-start work has run, the mode is stored as normal,
-			// but only when startMode is already smNormal. A first start keeps its marker until a
-			// later run reads a different value.
+			// Reopened writable. Once the first start's work has run (Install ends a first start),
+			// the mode is stored as normal.
 			regKeyApp = null;
 			try
 			{

@@ -95,6 +95,25 @@ namespace ObroVik.MSO
 			}
 		}
 
+		/// <summary>
+		/// Removes a popup from the host with everything in it: its controls first, nested popups the
+		/// same way (a host that keeps a deleted popup's controls, as Publisher does, leaves none
+		/// behind), then the popup itself.
+		/// </summary>
+		private void DeletePopup(CommandBarPopup popup)
+		{
+			// Backwards, so the 1-based positions of the controls still to go stay valid.
+			for (int i = popup.Controls.Count; i >= 1; i--)
+			{
+				CommandBarControl controlObj = popup.Controls[i];
+				if (controlObj.Type == MsoControlType.msoControlPopup)
+					DeletePopup(controlObj as CommandBarPopup);
+				else
+					controlObj.Delete(false);
+			}
+			popup.Delete(false);
+		}
+
 		private void InternalAddBuiltInControl(OBDELIXBuiltInControl control)
 		{
 			try
@@ -126,6 +145,85 @@ namespace ObroVik.MSO
 			{
 				DoError(err);
 			}
+		}
+
+		/// <summary>
+		/// Puts the add-in into the host's command bars: first removes what the add-in left there and
+		/// no longer has (FindDebris), then puts in each bar whose SupportedApps include the host, with
+		/// its controls, and hooks the built-in controls. Outlook's explorer and inspector bars are put
+		/// in per window by the explorer and inspector sinks. Nothing is done while the host has no
+		/// command bars (an Outlook without a window). A first start ends here.
+		/// </summary>
+		internal void Install()
+		{
+			if (CommandBarsObj == null)
+				CommandBarsObj = GetAppCommandBars();
+			if (CommandBarsObj == null)
+				return;
+			FindDebris();
+			foreach (OBDELIXCommandBar bar in cmdByIndex.GetValueList())
+			{
+				if (!(bar is OBDELIXOlExplorerCommandBar) && !(bar is OBDELIXOlInspectorCommandBar) && (bar.SupportedApps & HostType) == HostType)
+					InternalAddCmdBar(bar, false);
+			}
+			foreach (OBDELIXBuiltInControl control in builtInByTag.GetValueList())
+				InternalAddBuiltInControl(control);
+			// The first start's work is done: OnStartupComplete stores the normal start mode.
+			if (startMode == OBDELIXStartMode.smFirstStart)
+				startMode = OBDELIXStartMode.smNormal;
+		}
+
+		/// <summary>
+		/// Puts a bar into the host's command bars the module works with: binds it to the host bar of
+		/// its name or adds one (with its position and Temporary), puts its properties on (see
+		/// OBDELIXCommandBar.SetProperties) and then its controls with InternalAddControl. The registry
+		/// decides for the controls only on a bar that was there already and whose UpdateCounter is
+		/// unchanged: there a control the user deleted stays deleted. A new or changed bar gets all its
+		/// controls with their properties; forceUpdate puts the properties on in any case.
+		/// </summary>
+		internal void InternalAddCmdBar(OBDELIXCommandBar commandBar, bool forceUpdate)
+		{
+			try
+			{
+				if (CommandBarsObj == null)
+					CommandBarsObj = GetAppCommandBars();
+				commandBar.AddinModule = this;
+				commandBar.CommandBarObj = FindCommandBarObj(commandBar.CommandBarName);
+				bool added = !commandBar._IsConnected;
+				if (added)
+					commandBar.CommandBarObj = icmdBars.Add(commandBar.CommandBarName, (MsoBarPosition)commandBar.Position, Missing.Value, commandBar.Temporary);
+				bool changed = commandBar.SetProperties(GetRegKey(applicationType, progID), forceUpdate || added);
+				for (int i = 0; i < commandBar.Controls.Count; i++)
+					InternalAddControl(commandBar.Controls[i], commandBar, null, !(added || changed), forceUpdate || added || changed);
+			}
+			catch (Exception err)
+			{
+				DoError(err);
+			}
+		}
+
+		/// <summary>
+		/// Word's template of the given full name among the open templates (Templates), or null.
+		/// </summary>
+		private object FindWordTemplate(string templateName)
+		{
+			object templates = applicationObject.GetType().InvokeMember("Templates", BindingFlags.GetProperty, null, applicationObject, null);
+			try
+			{
+				int count = Convert.ToInt32(templates.GetType().InvokeMember("Count", BindingFlags.GetProperty, null, templates, null));
+				for (int i = 1; i <= count; i++)
+				{
+					object template = templates.GetType().InvokeMember("Item", BindingFlags.InvokeMethod, null, templates, new object[] { i });
+					if (Globals.CompareOBDELIXStrings(Convert.ToString(template.GetType().InvokeMember("FullName", BindingFlags.GetProperty, null, template, null)), templateName))
+						return template;
+					Globals.ReleaseComObject(template);
+				}
+			}
+			finally
+			{
+				Globals.ReleaseComObject(templates);
+			}
+			return null;
 		}
 
 		/// <summary>

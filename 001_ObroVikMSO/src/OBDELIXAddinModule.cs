@@ -130,6 +130,17 @@ namespace ObroVik.MSO
 			InitializeComponent();
 		}
 
+		/// <summary>
+		/// The designer's constructor: the module joins the given container, as the other components
+		/// of this library do.
+		/// </summary>
+		/// <param name="container">The container of this component.</param>
+		public OBDELIXAddinModule(IContainer container)
+		{
+			container.Add(this);
+			InitializeComponent();
+		}
+
 		~OBDELIXAddinModule()
 		{
 			// Calls the base parameterless Dispose, not Dispose(false), so on the finalizer thread
@@ -278,6 +289,178 @@ namespace ObroVik.MSO
 		/// </summary>
 		void IDTExtensibility2.OnAddInsUpdate(ref System.Array custom)
 		{
+		}
+
+		/// <summary>
+		/// The host loads the add-in. This sets what the rest of the module reads: the host and its
+		/// type, the connect mode, the add-in's COMAddIn object and ProgID, the components (with those
+		/// of the enabled additional modules), the lookup lists and the control adapter classes. A host
+		/// that connects the add-in after its own start-up never calls OnStartupComplete, so its work
+		/// is run from here then.
+		/// </summary>
+		void IDTExtensibility2.OnConnection(object Application, ext_ConnectMode ConnectMode, object AddInInst, ref System.Array custom)
+		{
+			applicationObject = Application;
+			// OBDELIXConnectMode has the values of ext_ConnectMode.
+			connectMode = (OBDELIXConnectMode)ConnectMode;
+			comAddinObj = AddInInst as COMAddIn;
+			// The host's record carries the ProgID the add-in was loaded under (a shim's, when there is
+			// one); without it the module's own ProgID is used.
+			progID = comAddinObj != null ? comAddinObj.ProgId : GetProgID();
+			SetHostApplication();
+
+			obdelixComponents = GetContainer();
+			AddAdditionalModules();
+			if (obdelixComponents != null)
+			{
+				foreach (IComponent component in obdelixComponents.Components)
+				{
+					if (component is OBDELIXBaseAppEvents)
+					{
+						OBDELIXBaseAppEvents events = component as OBDELIXBaseAppEvents;
+						events.AddinModule = this;
+						// As for MapPoint and Access, the first component of a kind is the one the sink
+						// gets.
+						if (evtByName[events.ClassName] == null)
+							evtByName[events.ClassName] = events;
+					}
+					else if (component is OBDELIXCommandBar)
+						AddToContainer(component as OBDELIXCommandBar);
+					else if (component is OBDELIXCommandBarControl)
+						AddToContainer(component as OBDELIXCommandBarControl);
+					else if (component is OBDELIXBuiltInControl)
+						builtInByTag[(component as OBDELIXBuiltInControl).ControlTag] = component;
+				}
+			}
+			FindControlAdapterClasses();
+
+			if (ConnectMode == ext_ConnectMode.ext_cm_AfterStartup)
+				((IDTExtensibility2)this).OnStartupComplete(ref custom);
+		}
+
+		/// <summary>
+		/// The host unloads the add-in: the host's events are unhooked, the temporary command bars are
+		/// removed and AddinFinalize is raised last.
+		/// </summary>
+		void IDTExtensibility2.OnDisconnection(ext_DisconnectMode RemoveMode, ref System.Array custom)
+		{
+			// OBDELIXDisconnectMode has the values of ext_DisconnectMode.
+			disconnectMode = (OBDELIXDisconnectMode)RemoveMode;
+
+			if (wordEvents != null) wordEvents.RemoveConnection();
+			if (explorersEvents != null) explorersEvents.RemoveConnection();
+			if (inspectorsEvents != null) inspectorsEvents.RemoveConnection();
+			if (outlookEvents != null) outlookEvents.RemoveConnection();
+			if (nameSpaceEvents != null) nameSpaceEvents.RemoveConnection();
+			if (excelEvents != null) excelEvents.RemoveConnection();
+			if (projectEvents != null) projectEvents.RemoveConnection();
+			if (pptEvents != null) pptEvents.RemoveConnection();
+			if (visioEvents != null) visioEvents.RemoveConnection();
+			if (mpEvents != null) mpEvents.RemoveConnection();
+			if (publisherEvents != null) publisherEvents.RemoveConnection();
+			if (fpEvents != null) fpEvents.RemoveConnection();
+			// Access has no sink: its events come from the polling timer.
+			acsTimer.Enabled = false;
+
+			// A copy of the list, as removing a bar may take it out of the lookup lists.
+			foreach (OBDELIXCommandBar bar in new ArrayList(cmdByIndex.GetValueList()))
+			{
+				if (bar.Temporary)
+				{
+					try
+					{
+						bar.AddinModule = this;
+						bar.Uninstall();
+					}
+					catch (Exception er)
+					{
+						DoError(er);
+					}
+				}
+			}
+
+			if (AddinFinalize != null)
+			{
+				try
+				{
+					AddinFinalize(this, EventArgs.Empty);
+				}
+				catch (Exception er)
+				{
+					DoError(er);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Creates the enabled additional modules listed in Modules and moves their components into
+		/// obdelixComponents, as UninstallControls does, so that their command bars and controls are
+		/// handled as the module's own.
+		/// </summary>
+		private void AddAdditionalModules()
+		{
+			for (int i = 0; i < Modules.Count; i++)
+			{
+				if (obdelixComponents == null)
+					obdelixComponents = new System.ComponentModel.Container();
+				if (Modules[i].Enabled && Modules[i].ModuleProgID != string.Empty)
+				{
+					Type moduleType = null;
+					// A ProgID that is not registered (or cannot be resolved, where there is no COM) is
+					// looked up by its ProgIdAttribute in the add-in's assembly.
+					try
+					{
+						moduleType = Type.GetTypeFromProgID(Modules[i].ModuleProgID, false);
+					}
+					catch {}
+					if (moduleType == null)
+						moduleType = TryToFindInAssembly(Modules[i].ModuleProgID);
+					if (moduleType != null)
+					{
+						try
+						{
+							OBDELIXAddinAdditionalModule module = Activator.CreateInstance(moduleType) as OBDELIXAddinAdditionalModule;
+							if (module != null)
+							{
+								Modules[i].SetModule(module);
+								module.InitializeComponents();
+								foreach (Component component in module.GetContainer().Components)
+									obdelixComponents.Add(component);
+							}
+						}
+						catch (Exception er)
+						{
+							DoError(er);
+						}
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Records the control adapter class of each host: the add-in's non-abstract
+		/// OBDELIXAbstractControlAdapter subclasses, in the slot of the host their HostType names. HostType
+		/// is read from an instance made without running a constructor, as the adapters' constructors
+		/// want the advanced control that owns them.
+		/// </summary>
+		private void FindControlAdapterClasses()
+		{
+			try
+			{
+				foreach (Type type in GetType().Assembly.GetTypes())
+				{
+					if (!type.IsAbstract && type.IsSubclassOf(typeof(OBDELIXAbstractControlAdapter)))
+					{
+						OBDELIXAbstractControlAdapter adapter = (OBDELIXAbstractControlAdapter)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(type);
+						GC.SuppressFinalize(adapter);
+						obdelixControlAdapterClasses[IndexOfApp(adapter.GetHostType())] = type;
+					}
+				}
+			}
+			catch (Exception er)
+			{
+				DoError(er);
+			}
 		}
 		#endregion
 		#region Properties

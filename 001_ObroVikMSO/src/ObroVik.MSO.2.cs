@@ -791,6 +791,47 @@ namespace ObroVik.MSO
                 (ControlObj as Microsoft.Office.Core.CommandBarControl).Tag = officeTag;
         }
 
+        /// <summary>
+        /// Binds the component to a host control, or with null unbinds it: the control is kept,
+        /// given this component's tag and marked connected, and the host's Click of a button or
+        /// Change of a combo box is routed to Action. A control bound before is unhooked first.
+        /// </summary>
+        private void Connect(object controlObj)
+        {
+            if (isConnectedControl)
+                Disconnect();
+            control = controlObj as Microsoft.Office.Core.CommandBarControl;
+            if (control != null)
+            {
+                control.Tag = officeTag;
+                if (control is Office.CommandBarButton)
+                    (control as Office.CommandBarButton).Click += new Office._CommandBarButtonEvents_ClickEventHandler(OnButtonClick);
+                else if (control is Office.CommandBarComboBox)
+                    (control as Office.CommandBarComboBox).Change += new Office._CommandBarComboBoxEvents_ChangeEventHandler(OnControlChange);
+                isConnectedControl = true;
+            }
+        }
+
+        /// <summary>
+        /// Unhooks the host control's events and marks the component disconnected. The reference
+        /// itself is left to the caller.
+        /// </summary>
+        private void Disconnect()
+        {
+            try
+            {
+                if (control is Office.CommandBarButton)
+                    (control as Office.CommandBarButton).Click -= new Office._CommandBarButtonEvents_ClickEventHandler(OnButtonClick);
+                else if (control is Office.CommandBarComboBox)
+                    (control as Office.CommandBarComboBox).Change -= new Office._CommandBarComboBoxEvents_ChangeEventHandler(OnControlChange);
+            }
+            catch
+            {
+                // A host control that has gone away cannot be unhooked.
+            }
+            isConnectedControl = false;
+        }
+
         #region Built-in control handler
         private OBDELIXAction_EventHandler ae;
         /// <summary>

@@ -1,0 +1,211 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Runtime.InteropServices;
+using Extensibility;
+using Microsoft.Win32;
+using ObroVik.MSO;
+using OfficeStubs;
+using Xunit;
+
+namespace ObroVik.Tests
+{
+	/// <summary>
+	/// The add-in module as the stand-in Word runs it: OnConnection, OnStartupComplete, OnBeginShutdown,
+	/// OnDisconnection. Each test uses an add-in ProgID of its own and deletes the add-in's registry key.
+	/// </summary>
+	public class AddinModuleTests
+	{
+		private const string WordAddinsKey = @"Software\Microsoft\Office\Word\AddIns\";
+
+		[Fact]
+		public void TheLifeCycleRaisesTheEventsInOrderAndRegistersTheAddin()
+		{
+			const string progId = "ObroVik.Tests.LifeCycle";
+			DeleteAddinKey(progId);
+			try
+			{
+				List<string> first = RunLifeCycle(progId);
+
+				Assert.Equal(new string[] { "AddinInitialize smFirstStart", "AddinStartupComplete", "Word Startup", "AddinBeginShutdown", "AddinFinalize" }, first);
+				using (RegistryKey key = Registry.CurrentUser.OpenSubKey(WordAddinsKey + progId))
+				{
+					Assert.Equal(TestAddinModule.FriendlyName, key.GetValue("FriendlyName"));
+					Assert.Equal(TestAddinModule.DescriptionText, key.GetValue("Description"));
+					Assert.Equal(3, key.GetValue("LoadBehavior"));
+					Assert.Equal("Normal", key.GetValue("OBDELIXStartMode"));
+				}
+				// The next start is a normal one.
+				Assert.Equal("AddinInitialize smNormal", RunLifeCycle(progId)[0]);
+			}
+			finally
+			{
+				DeleteAddinKey(progId);
+			}
+		}
+
+		[Fact]
+		public void AModuleGetsTheCommandBarOfItsAdditionalModule()
+		{
+			const string progId = "ObroVik.Tests.AdditionalModule";
+			DeleteAddinKey(progId);
+			try
+			{
+				using (TestAddinModule module = new TestAddinModule())
+				{
+					OBDELIXAddinAdditionalModuleItem item = new OBDELIXAddinAdditionalModuleItem();
+					item.ModuleProgID = TestAdditionalModule.ProgId;
+					module.Modules.Add(item);
+					IDTExtensibility2 addin = module;
+					Array custom = new object[0];
+
+					// Connected after Word's start-up: the module runs its start-up work itself.
+					addin.OnConnection(new WordApplication(), ext_ConnectMode.ext_cm_AfterStartup, new COMAddInModel(progId), ref custom);
+
+					Assert.IsType<TestAdditionalModule>(item.Module);
+					Assert.Equal(OBDELIXConnectMode.obdelix_cm_AfterStartup, module.ConnectMode);
+					Assert.Equal(2, module.CommandBarsCount);
+					Assert.True(module.CommandBarByName(TestAdditionalModule.BarName).IsConnected);
+					Assert.NotNull(module.FindCommandBarObj(TestAdditionalModule.BarName));
+					Assert.NotNull(module.FindCommandBarObj(TestAddinModule.BarName));
+
+					addin.OnBeginShutdown(ref custom);
+					addin.OnDisconnection(ext_DisconnectMode.ext_dm_UserClosed, ref custom);
+
+					// The additional module's bar is temporary and goes with the add-in; the module's own stays.
+					Assert.Equal(OBDELIXDisconnectMode.obdelix_dm_UserClosed, module.DisconnectMode);
+					Assert.Null(module.FindCommandBarObj(TestAdditionalModule.BarName));
+					Assert.NotNull(module.FindCommandBarObj(TestAddinModule.BarName));
+					Assert.Empty(module.Errors);
+				}
+			}
+			finally
+			{
+				DeleteAddinKey(progId);
+			}
+		}
+
+		[Fact]
+		public void AnExceptionOfAHandlerReachesOnError()
+		{
+			const string progId = "ObroVik.Tests.Error";
+			DeleteAddinKey(progId);
+			try
+			{
+				Exception thrown = new InvalidOperationException("The handler failed.");
+				List<string> events = RunLifeCycle(progId, delegate(TestAddinModule module)
+				{
+					module.AddinInitialize += delegate { throw thrown; };
+				});
+
+				// The module went on with its start-up.
+				Assert.Contains("AddinStartupComplete", events);
+				Assert.Contains("Error The handler failed.", events);
+			}
+			finally
+			{
+				DeleteAddinKey(progId);
+			}
+		}
+
+		/// <summary>
+		/// Runs a module through Word's calls and returns the events it raised, errors included.
+		/// </summary>
+		private static List<string> RunLifeCycle(string progId, Action<TestAddinModule> setUp = null)
+		{
+			List<string> events = new List<string>();
+			using (TestAddinModule module = new TestAddinModule())
+			{
+				module.AddinInitialize += delegate { events.Add("AddinInitialize " + module.StartMode); };
+				module.AddinStartupComplete += delegate { events.Add("AddinStartupComplete"); };
+				module.WordEvents.Startup += delegate { events.Add("Word Startup"); };
+				module.AddinBeginShutdown += delegate { events.Add("AddinBeginShutdown"); };
+				module.AddinFinalize += delegate { events.Add("AddinFinalize"); };
+				if (setUp != null)
+					setUp(module);
+				IDTExtensibility2 addin = module;
+				Array custom = new object[0];
+
+				addin.OnConnection(new WordApplication(), ext_ConnectMode.ext_cm_Startup, new COMAddInModel(progId), ref custom);
+				addin.OnStartupComplete(ref custom);
+				addin.OnBeginShutdown(ref custom);
+				addin.OnDisconnection(ext_DisconnectMode.ext_dm_HostShutdown, ref custom);
+
+				foreach (Exception error in module.Errors)
+					events.Add("Error " + error.Message);
+			}
+			return events;
+		}
+
+		private static void DeleteAddinKey(string progId)
+		{
+			Registry.CurrentUser.DeleteSubKeyTree(WordAddinsKey + progId, false);
+		}
+	}
+
+	/// <summary>
+	/// A Word add-in module as the wizard makes one: a command bar and the Word events on its container.
+	/// Its errors are collected (Handled, so no message box is shown).
+	/// </summary>
+	[ProgId("ObroVik.Tests.TestAddinModule")]
+	public class TestAddinModule : OBDELIXAddinModule
+	{
+		public const string FriendlyName = "ObroVik Tests";
+		public const string DescriptionText = "The add-in module of the tests";
+		public const string BarName = "ObroVik Tests";
+		public readonly OBDELIXWordAppEvents WordEvents;
+		public readonly List<Exception> Errors = new List<Exception>();
+		private IContainer components;
+
+		public TestAddinModule()
+		{
+			OBDELIXCommandBar bar = new OBDELIXCommandBar(GetContainer());
+			bar.CommandBarName = BarName;
+			bar.CommandBarTag = "5d0c7e2a-61b4-4f0e-9a3d-8c2b1f4e6a70";
+			bar.SupportedApps = OBDELIXOfficeHostApp.ohaWord;
+			WordEvents = new OBDELIXWordAppEvents(GetContainer());
+			AddinName = FriendlyName;
+			Description = DescriptionText;
+			SupportedApps = OBDELIXOfficeHostApp.ohaWord;
+			OnError += delegate(OBDELIXErrorEventArgs e)
+			{
+				e.Handled = true;
+				Errors.Add(e.Exception);
+			};
+		}
+
+		public override IContainer GetContainer()
+		{
+			if (components == null)
+				components = new Container();
+			return components;
+		}
+	}
+
+	/// <summary>
+	/// An additional module with one temporary Word command bar, found by its ProgID in this assembly.
+	/// </summary>
+	[ProgId(TestAdditionalModule.ProgId)]
+	public class TestAdditionalModule : OBDELIXAddinAdditionalModule
+	{
+		public const string ProgId = "ObroVik.Tests.TestAdditionalModule";
+		public const string BarName = "ObroVik Tests Extra";
+		private IContainer components;
+
+		public TestAdditionalModule()
+		{
+			OBDELIXCommandBar bar = new OBDELIXCommandBar(GetContainer());
+			bar.CommandBarName = BarName;
+			bar.CommandBarTag = "9e4a1b7c-3d28-4c5f-b06e-1f7d2a8c3e91";
+			bar.SupportedApps = OBDELIXOfficeHostApp.ohaWord;
+			bar.Temporary = true;
+		}
+
+		public override IContainer GetContainer()
+		{
+			if (components == null)
+				components = new Container();
+			return components;
+		}
+	}
+}
