@@ -9,9 +9,10 @@ namespace OfficeStubs
 	/// <summary>
 	/// Base of the stand-in host objects: a connection-point container offering one connection point
 	/// per event interface the host really has. Sinks are advised on a connection point as COM does;
-	/// Raise calls an event on every advised sink.
+	/// Raise calls an event on every advised sink. A MarshalByRefObject, as the runtime wrappers of COM
+	/// objects are, so that a ComObjectProxy can stand for it.
 	/// </summary>
-	public class ConnectionPointContainer : UCOMIConnectionPointContainer
+	public class ConnectionPointContainer : MarshalByRefObject, UCOMIConnectionPointContainer
 	{
 		#region Fields
 
