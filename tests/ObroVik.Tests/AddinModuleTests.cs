@@ -22,7 +22,7 @@ namespace ObroVik.Tests
 		public void TheLifeCycleRaisesTheEventsInOrderAndRegistersTheAddin()
 		{
 			const string progId = "ObroVik.Tests.LifeCycle";
-			DeleteAddinKey(progId);
+			TestAddinModuleBase.DeleteAddinKey(progId, WordAddinsKey);
 			try
 			{
 				List<string> first = RunLifeCycle(progId);
@@ -40,7 +40,7 @@ namespace ObroVik.Tests
 			}
 			finally
 			{
-				DeleteAddinKey(progId);
+				TestAddinModuleBase.DeleteAddinKey(progId, WordAddinsKey);
 			}
 		}
 
@@ -48,7 +48,7 @@ namespace ObroVik.Tests
 		public void AModuleGetsTheCommandBarOfItsAdditionalModule()
 		{
 			const string progId = "ObroVik.Tests.AdditionalModule";
-			DeleteAddinKey(progId);
+			TestAddinModuleBase.DeleteAddinKey(progId, WordAddinsKey);
 			try
 			{
 				using (TestAddinModule module = new TestAddinModule())
@@ -56,11 +56,9 @@ namespace ObroVik.Tests
 					OBDELIXAddinAdditionalModuleItem item = new OBDELIXAddinAdditionalModuleItem();
 					item.ModuleProgID = TestAdditionalModule.ProgId;
 					module.Modules.Add(item);
-					IDTExtensibility2 addin = module;
-					Array custom = new object[0];
 
 					// Connected after Word's start-up: the module runs its start-up work itself.
-					addin.OnConnection(new WordApplication(), ext_ConnectMode.ext_cm_AfterStartup, new COMAddInModel(progId), ref custom);
+					module.Start(new WordApplication(), progId, ext_ConnectMode.ext_cm_AfterStartup);
 
 					Assert.IsType<TestAdditionalModule>(item.Module);
 					Assert.Equal(OBDELIXConnectMode.obdelix_cm_AfterStartup, module.ConnectMode);
@@ -69,8 +67,7 @@ namespace ObroVik.Tests
 					Assert.NotNull(module.FindCommandBarObj(TestAdditionalModule.BarName));
 					Assert.NotNull(module.FindCommandBarObj(TestAddinModule.BarName));
 
-					addin.OnBeginShutdown(ref custom);
-					addin.OnDisconnection(ext_DisconnectMode.ext_dm_UserClosed, ref custom);
+					module.Stop(ext_DisconnectMode.ext_dm_UserClosed);
 
 					// The additional module's bar is temporary and goes with the add-in; the module's own stays.
 					Assert.Equal(OBDELIXDisconnectMode.obdelix_dm_UserClosed, module.DisconnectMode);
@@ -81,7 +78,7 @@ namespace ObroVik.Tests
 			}
 			finally
 			{
-				DeleteAddinKey(progId);
+				TestAddinModuleBase.DeleteAddinKey(progId, WordAddinsKey);
 			}
 		}
 
@@ -89,7 +86,7 @@ namespace ObroVik.Tests
 		public void AnExceptionOfAHandlerReachesOnError()
 		{
 			const string progId = "ObroVik.Tests.Error";
-			DeleteAddinKey(progId);
+			TestAddinModuleBase.DeleteAddinKey(progId, WordAddinsKey);
 			try
 			{
 				Exception thrown = new InvalidOperationException("The handler failed.");
@@ -104,7 +101,7 @@ namespace ObroVik.Tests
 			}
 			finally
 			{
-				DeleteAddinKey(progId);
+				TestAddinModuleBase.DeleteAddinKey(progId, WordAddinsKey);
 			}
 		}
 
@@ -123,39 +120,27 @@ namespace ObroVik.Tests
 				module.AddinFinalize += delegate { events.Add("AddinFinalize"); };
 				if (setUp != null)
 					setUp(module);
-				IDTExtensibility2 addin = module;
-				Array custom = new object[0];
 
-				addin.OnConnection(new WordApplication(), ext_ConnectMode.ext_cm_Startup, new COMAddInModel(progId), ref custom);
-				addin.OnStartupComplete(ref custom);
-				addin.OnBeginShutdown(ref custom);
-				addin.OnDisconnection(ext_DisconnectMode.ext_dm_HostShutdown, ref custom);
+				module.Start(new WordApplication(), progId);
+				module.Stop();
 
 				foreach (Exception error in module.Errors)
 					events.Add("Error " + error.Message);
 			}
 			return events;
 		}
-
-		private static void DeleteAddinKey(string progId)
-		{
-			Registry.CurrentUser.DeleteSubKeyTree(WordAddinsKey + progId, false);
-		}
 	}
 
 	/// <summary>
 	/// A Word add-in module as the wizard makes one: a command bar and the Word events on its container.
-	/// Its errors are collected (Handled, so no message box is shown).
 	/// </summary>
 	[ProgId("ObroVik.Tests.TestAddinModule")]
-	public class TestAddinModule : OBDELIXAddinModule
+	public class TestAddinModule : TestAddinModuleBase
 	{
 		public const string FriendlyName = "ObroVik Tests";
 		public const string DescriptionText = "The add-in module of the tests";
 		public const string BarName = "ObroVik Tests";
 		public readonly OBDELIXWordAppEvents WordEvents;
-		public readonly List<Exception> Errors = new List<Exception>();
-		private IContainer components;
 
 		public TestAddinModule()
 		{
@@ -167,18 +152,6 @@ namespace ObroVik.Tests
 			AddinName = FriendlyName;
 			Description = DescriptionText;
 			SupportedApps = OBDELIXOfficeHostApp.ohaWord;
-			OnError += delegate(OBDELIXErrorEventArgs e)
-			{
-				e.Handled = true;
-				Errors.Add(e.Exception);
-			};
-		}
-
-		public override IContainer GetContainer()
-		{
-			if (components == null)
-				components = new Container();
-			return components;
 		}
 	}
 

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using Extensibility;
 using Microsoft.Office.Core;
 using Microsoft.Win32;
 using ObroVik.MSO;
@@ -36,7 +35,7 @@ namespace ObroVik.Tests
 			WordApplication word = new WordApplication();
 			using (CommandBarTestModule module = new CommandBarTestModule(1, 1))
 			{
-				Start(module, word);
+				module.Start(word, CommandBarTestModule.ProgId);
 
 				CommandBar bar = word.CommandBars[CommandBarTestModule.BarName];
 				Assert.True(bar.Visible);
@@ -79,7 +78,7 @@ namespace ObroVik.Tests
 				popupButton.Execute();
 				Assert.Equal("The handler failed.", Assert.Single(module.Errors).Message);
 
-				Stop(module);
+				module.Stop();
 			}
 		}
 
@@ -90,17 +89,17 @@ namespace ObroVik.Tests
 			int barCount = word.CommandBars.Count + 1;
 			using (CommandBarTestModule first = new CommandBarTestModule(1, 1))
 			{
-				Start(first, word);
+				first.Start(word, CommandBarTestModule.ProgId);
 				// The user deletes the button and renames the combo box.
 				HostControl(word, CommandBarTestModule.ButtonTag).Delete(false);
 				HostControl(word, CommandBarTestModule.ComboBoxTag).Caption = "Zoom";
-				Stop(first);
+				first.Stop();
 			}
 
 			// The same UpdateCounter: the bar is found, not added again, and the user's changes stay.
 			using (CommandBarTestModule second = new CommandBarTestModule(1, 1))
 			{
-				Start(second, word);
+				second.Start(word, CommandBarTestModule.ProgId);
 				Assert.Equal(barCount, word.CommandBars.Count);
 				Assert.Null(HostControl(word, CommandBarTestModule.ButtonTag));
 				Assert.False(second.Button.IsConnected);
@@ -108,20 +107,20 @@ namespace ObroVik.Tests
 				Assert.Equal("Zoom", HostControl(word, CommandBarTestModule.ComboBoxTag).Caption);
 				Assert.Equal(2, word.CommandBars[CommandBarTestModule.BarName].Controls.Count);
 				Assert.Empty(second.Errors);
-				Stop(second);
+				second.Stop();
 			}
 
 			// A raised UpdateCounter of the bar rebuilds it: the button is back, the caption put on again.
 			using (CommandBarTestModule third = new CommandBarTestModule(2, 1))
 			{
-				Start(third, word);
+				third.Start(word, CommandBarTestModule.ProgId);
 				Assert.Equal(barCount, word.CommandBars.Count);
 				Assert.True(third.Button.IsConnected);
 				Assert.Equal("Insert", HostControl(word, CommandBarTestModule.ButtonTag).Caption);
 				Assert.Equal("Size", HostControl(word, CommandBarTestModule.ComboBoxTag).Caption);
 				Assert.Equal(3, word.CommandBars[CommandBarTestModule.BarName].Controls.Count);
 				Assert.Empty(third.Errors);
-				Stop(third);
+				third.Stop();
 			}
 		}
 
@@ -134,7 +133,7 @@ namespace ObroVik.Tests
 			using (CommandBarTestModule module = new CommandBarTestModule(1, SaveId))
 			{
 				module.BuiltInControl.DisableStandardAction = disableStandardAction;
-				Start(module, word);
+				module.Start(word, CommandBarTestModule.ProgId);
 				int actions = 0;
 				object acted = null;
 				module.BuiltInControl.Action += delegate(object sender) { actions++; acted = sender; };
@@ -145,30 +144,8 @@ namespace ObroVik.Tests
 				Assert.Same(module.BuiltInControl, acted);
 				Assert.Equal(disableStandardAction ? new int[0] : new int[] { SaveId }, word.CommandBars.BuiltInActions);
 				Assert.Empty(module.Errors);
-				Stop(module);
+				module.Stop();
 			}
-		}
-
-		/// <summary>
-		/// Starts the module as Word does.
-		/// </summary>
-		private static void Start(CommandBarTestModule module, WordApplication word)
-		{
-			IDTExtensibility2 addin = module;
-			Array custom = new object[0];
-			addin.OnConnection(word, ext_ConnectMode.ext_cm_Startup, new COMAddInModel(CommandBarTestModule.ProgId), ref custom);
-			addin.OnStartupComplete(ref custom);
-		}
-
-		/// <summary>
-		/// Shuts the module down as Word does.
-		/// </summary>
-		private static void Stop(CommandBarTestModule module)
-		{
-			IDTExtensibility2 addin = module;
-			Array custom = new object[0];
-			addin.OnBeginShutdown(ref custom);
-			addin.OnDisconnection(ext_DisconnectMode.ext_dm_HostShutdown, ref custom);
 		}
 
 		/// <summary>

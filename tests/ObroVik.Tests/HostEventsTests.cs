@@ -5,8 +5,6 @@ using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
-using Extensibility;
-using Microsoft.Win32;
 using ObroVik.MSO;
 using OfficeStubs;
 using Xunit;
@@ -31,12 +29,12 @@ namespace ObroVik.Tests
 
 		public HostEventsTests()
 		{
-			DeleteAddinKeys();
+			TestAddinModuleBase.DeleteAddinKey(HostEventsTestModule.ProgId, AddinKeys);
 		}
 
 		public void Dispose()
 		{
-			DeleteAddinKeys();
+			TestAddinModuleBase.DeleteAddinKey(HostEventsTestModule.ProgId, AddinKeys);
 		}
 
 		[Fact]
@@ -49,7 +47,7 @@ namespace ObroVik.Tests
 				OBDELIXWordAppEvents wordEvents = module.Events<OBDELIXWordAppEvents>();
 				wordEvents.NewDocument += (sender, hostObj) => events.Add(hostObj);
 				wordEvents.DocumentBeforeClose += (sender, e) => { events.Add(e.HostObj); e.Cancel = true; };
-				Start(module, word);
+				module.Start(word, HostEventsTestModule.ProgId);
 
 				WordDocument added = word.Documents.Add();
 				added.Close();
@@ -76,7 +74,7 @@ namespace ObroVik.Tests
 				excelEvents.WindowActivate += (sender, hostObj, relatedObj) => events.Add(relatedObj);
 				excelEvents.SheetChange += (sender, hostObj, relatedObj) => { events.Add(hostObj); events.Add(relatedObj); };
 				excelEvents.WorkbookBeforeClose += (sender, e) => { events.Add(e.HostObj); e.Cancel = true; };
-				Start(module, excel);
+				module.Start(excel, HostEventsTestModule.ProgId);
 
 				excel.Raise("SheetChange", sheet, range);
 				object[] args = { book, false };
@@ -98,7 +96,7 @@ namespace ObroVik.Tests
 			object range = new object();
 			using (HostEventsTestModule module = new HostEventsTestModule())
 			{
-				Start(module, excel);
+				module.Start(excel, HostEventsTestModule.ProgId);
 				using (HostEventsWorksheetEvents sheetEvents = new HostEventsWorksheetEvents(module), chartEvents = new HostEventsWorksheetEvents(module))
 				{
 					// Each connects to the events of its kind (told by QueryInterface for _Worksheet or
@@ -137,7 +135,7 @@ namespace ObroVik.Tests
 					new OBDELIXHostActiveObject_EventHandler((sender, hostObj) => events.Add(hostObj)));
 				hostEvents.GetType().GetEvent(beforeCloseEvent).AddEventHandler(hostEvents,
 					new OBDELIXHostBeforeAction_EventHandler((sender, e) => { events.Add(e.HostObj); e.Cancel = true; }));
-				Start(module, host);
+				module.Start(host, HostEventsTestModule.ProgId);
 
 				host.Raise(openEvent, document);
 				object[] args = { document, false };
@@ -157,7 +155,7 @@ namespace ObroVik.Tests
 			using (HostEventsTestModule module = new HostEventsTestModule())
 			{
 				module.Events<OBDELIXMapPointAppEvents>().BeforeSave += (sender, e) => { saveAsUI.Add(e.SaveAsUI); e.Cancel = true; };
-				Start(module, mapPoint);
+				module.Start(mapPoint, HostEventsTestModule.ProgId);
 
 				object[] args = { true, false };
 				mapPoint.Raise("BeforeSave", args);
@@ -180,7 +178,7 @@ namespace ObroVik.Tests
 				accessEvents.OpenDatabase += (sender, e) => events.Add("OpenDatabase");
 				accessEvents.CurrentObjectChanged += (sender, name, objType, objState) => events.Add(name + " " + objType + " " + objState);
 				accessEvents.CloseDatabase += (sender, e) => events.Add("CloseDatabase");
-				Start(module, access);
+				module.Start(access, HostEventsTestModule.ProgId);
 
 				access.OpenCurrentDatabase(@"C:\Data\Orders.mdb");
 				WaitFor(() => events.Count == 1);
@@ -208,19 +206,10 @@ namespace ObroVik.Tests
 			OfficeApplication host = (OfficeApplication)Activator.CreateInstance(hostType);
 			using (HostEventsTestModule module = new HostEventsTestModule())
 			{
-				Start(module, host);
+				module.Start(host, HostEventsTestModule.ProgId);
 				Assert.Equal(supported, HasBar(host.CommandBars));
 				Stop(module, host);
 			}
-		}
-
-		/// <summary>Connects the module to the host and starts it, as the host does on its start.</summary>
-		private static void Start(HostEventsTestModule module, object host)
-		{
-			IDTExtensibility2 addin = module;
-			Array custom = new object[0];
-			addin.OnConnection(host, ext_ConnectMode.ext_cm_Startup, new COMAddInModel(HostEventsTestModule.ProgId), ref custom);
-			addin.OnStartupComplete(ref custom);
 		}
 
 		/// <summary>
@@ -229,10 +218,7 @@ namespace ObroVik.Tests
 		/// </summary>
 		private static void Stop(HostEventsTestModule module, ConnectionPointContainer host)
 		{
-			IDTExtensibility2 addin = module;
-			Array custom = new object[0];
-			addin.OnBeginShutdown(ref custom);
-			addin.OnDisconnection(ext_DisconnectMode.ext_dm_HostShutdown, ref custom);
+			module.Stop();
 			Assert.Empty(module.Errors);
 			Assert.Equal(0, host.SinkCount);
 		}
@@ -258,26 +244,17 @@ namespace ObroVik.Tests
 					return true;
 			return false;
 		}
-
-		private static void DeleteAddinKeys()
-		{
-			foreach (string key in AddinKeys)
-				Registry.CurrentUser.DeleteSubKeyTree(key + HostEventsTestModule.ProgId, false);
-		}
 	}
 
 	/// <summary>
 	/// An add-in module with the events component of every host on its container, and a command bar
-	/// for Excel, PowerPoint and Access only. Its errors are collected (Handled, so no message box is
-	/// shown).
+	/// for Excel, PowerPoint and Access only.
 	/// </summary>
 	[ProgId(HostEventsTestModule.ProgId)]
-	public class HostEventsTestModule : OBDELIXAddinModule
+	public class HostEventsTestModule : TestAddinModuleBase
 	{
 		public const string ProgId = "ObroVik.Tests.HostEvents";
 		public const string BarName = "ObroVik Host Events";
-		public readonly List<Exception> Errors = new List<Exception>();
-		private IContainer components;
 
 		public HostEventsTestModule()
 		{
@@ -298,11 +275,6 @@ namespace ObroVik.Tests
 			SupportedApps = OBDELIXOfficeHostApp.ohaExcel | OBDELIXOfficeHostApp.ohaWord | OBDELIXOfficeHostApp.ohaPowerPoint
 				| OBDELIXOfficeHostApp.ohaAccess | OBDELIXOfficeHostApp.ohaProject | OBDELIXOfficeHostApp.ohaFrontPage
 				| OBDELIXOfficeHostApp.ohaMapPoint | OBDELIXOfficeHostApp.ohaVisio | OBDELIXOfficeHostApp.ohaPublisher;
-			OnError += e =>
-			{
-				e.Handled = true;
-				Errors.Add(e.Exception);
-			};
 		}
 
 		/// <summary>The module's events component of the given type.</summary>
@@ -318,13 +290,6 @@ namespace ObroVik.Tests
 		public T Events<T>() where T : Component
 		{
 			return (T)Events(typeof(T));
-		}
-
-		public override IContainer GetContainer()
-		{
-			if (components == null)
-				components = new Container();
-			return components;
 		}
 	}
 

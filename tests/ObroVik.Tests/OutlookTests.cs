@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Runtime.InteropServices;
-using Extensibility;
 using Microsoft.Office.Core;
-using Microsoft.Win32;
 using ObroVik.MSO;
 using OfficeStubs;
 using Xunit;
@@ -24,7 +21,7 @@ namespace ObroVik.Tests
 		public void AnExplorerShowsTheExplorerBarForMailFoldersOnly()
 		{
 			const string progId = "ObroVik.Tests.Outlook.Explorer";
-			DeleteAddinKey(progId);
+			TestAddinModuleBase.DeleteAddinKey(progId, OutlookAddinsKey);
 			try
 			{
 				OutlookApplication outlook = new OutlookApplication();
@@ -65,7 +62,7 @@ namespace ObroVik.Tests
 			}
 			finally
 			{
-				DeleteAddinKey(progId);
+				TestAddinModuleBase.DeleteAddinKey(progId, OutlookAddinsKey);
 			}
 		}
 
@@ -73,7 +70,7 @@ namespace ObroVik.Tests
 		public void AnInspectorOnAMailItemGetsTheInspectorBar()
 		{
 			const string progId = "ObroVik.Tests.Outlook.Inspector";
-			DeleteAddinKey(progId);
+			TestAddinModuleBase.DeleteAddinKey(progId, OutlookAddinsKey);
 			try
 			{
 				OutlookApplication outlook = new OutlookApplication();
@@ -109,7 +106,7 @@ namespace ObroVik.Tests
 			}
 			finally
 			{
-				DeleteAddinKey(progId);
+				TestAddinModuleBase.DeleteAddinKey(progId, OutlookAddinsKey);
 			}
 		}
 
@@ -117,7 +114,7 @@ namespace ObroVik.Tests
 		public void ItemSendReachesTheOutlookEventsAndItsCancelReachesOutlook()
 		{
 			const string progId = "ObroVik.Tests.Outlook.ItemSend";
-			DeleteAddinKey(progId);
+			TestAddinModuleBase.DeleteAddinKey(progId, OutlookAddinsKey);
 			try
 			{
 				OutlookApplication outlook = new OutlookApplication();
@@ -144,7 +141,7 @@ namespace ObroVik.Tests
 			}
 			finally
 			{
-				DeleteAddinKey(progId);
+				TestAddinModuleBase.DeleteAddinKey(progId, OutlookAddinsKey);
 			}
 		}
 
@@ -152,7 +149,7 @@ namespace ObroVik.Tests
 		public void AnItemAddedToAWatchedFolderReachesTheItemsEvents()
 		{
 			const string progId = "ObroVik.Tests.Outlook.Items";
-			DeleteAddinKey(progId);
+			TestAddinModuleBase.DeleteAddinKey(progId, OutlookAddinsKey);
 			try
 			{
 				OutlookApplication outlook = new OutlookApplication();
@@ -184,7 +181,7 @@ namespace ObroVik.Tests
 			}
 			finally
 			{
-				DeleteAddinKey(progId);
+				TestAddinModuleBase.DeleteAddinKey(progId, OutlookAddinsKey);
 			}
 		}
 
@@ -192,7 +189,7 @@ namespace ObroVik.Tests
 		public void TheOptionsAndFolderPropertiesGetTheAddinsPages()
 		{
 			const string progId = "ObroVik.Tests.Outlook.Pages";
-			DeleteAddinKey(progId);
+			TestAddinModuleBase.DeleteAddinKey(progId, OutlookAddinsKey);
 			try
 			{
 				OutlookApplication outlook = new OutlookApplication();
@@ -230,7 +227,7 @@ namespace ObroVik.Tests
 			}
 			finally
 			{
-				DeleteAddinKey(progId);
+				TestAddinModuleBase.DeleteAddinKey(progId, OutlookAddinsKey);
 			}
 		}
 
@@ -238,20 +235,14 @@ namespace ObroVik.Tests
 		private static TestOutlookAddinModule Connect(OutlookApplication outlook, string progId)
 		{
 			TestOutlookAddinModule module = new TestOutlookAddinModule();
-			IDTExtensibility2 addin = module;
-			Array custom = new object[0];
-			addin.OnConnection(outlook, ext_ConnectMode.ext_cm_Startup, new COMAddInModel(progId), ref custom);
-			addin.OnStartupComplete(ref custom);
+			module.Start(outlook, progId);
 			return module;
 		}
 
 		/// <summary>Disconnects the module as Outlook does when it shuts down; the module must have had no error.</summary>
 		private static void Disconnect(TestOutlookAddinModule module)
 		{
-			IDTExtensibility2 addin = module;
-			Array custom = new object[0];
-			addin.OnBeginShutdown(ref custom);
-			addin.OnDisconnection(ext_DisconnectMode.ext_dm_HostShutdown, ref custom);
+			module.Stop();
 			Assert.Empty(module.Errors);
 		}
 
@@ -268,26 +259,18 @@ namespace ObroVik.Tests
 		{
 			return BarNames(commandBars).Contains(name) && commandBars[name].Visible;
 		}
-
-		private static void DeleteAddinKey(string progId)
-		{
-			Registry.CurrentUser.DeleteSubKeyTree(OutlookAddinsKey + progId, false);
-		}
 	}
 
 	/// <summary>
 	/// An Outlook add-in module: an explorer bar for mail folders and an inspector bar for mail items,
-	/// each with a button, and the Outlook events, on its container. Its errors are collected (Handled,
-	/// so no message box is shown).
+	/// each with a button, and the Outlook events, on its container.
 	/// </summary>
 	[ProgId("ObroVik.Tests.TestOutlookAddinModule")]
-	public class TestOutlookAddinModule : OBDELIXAddinModule
+	public class TestOutlookAddinModule : TestAddinModuleBase
 	{
 		public const string ExplorerBarName = "ObroVik Tests Explorer";
 		public const string InspectorBarName = "ObroVik Tests Inspector";
 		public readonly OBDELIXOutlookAppEvents OutlookEvents;
-		public readonly List<Exception> Errors = new List<Exception>();
-		private IContainer components;
 
 		public TestOutlookAddinModule()
 		{
@@ -314,18 +297,6 @@ namespace ObroVik.Tests
 			OutlookEvents = new OBDELIXOutlookAppEvents(GetContainer());
 			AddinName = "ObroVik Outlook Tests";
 			SupportedApps = OBDELIXOfficeHostApp.ohaOutlook;
-			OnError += delegate(OBDELIXErrorEventArgs e)
-			{
-				e.Handled = true;
-				Errors.Add(e.Exception);
-			};
-		}
-
-		public override IContainer GetContainer()
-		{
-			if (components == null)
-				components = new Container();
-			return components;
 		}
 	}
 

@@ -4,17 +4,71 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using Extensibility;
+using Microsoft.Win32;
 using ObroVik.MSO;
+using OfficeStubs;
 
 namespace ObroVik.Tests
 {
 	/// <summary>
+	/// The base of the tests' add-in modules: its components on a container of its own, its errors
+	/// collected (Handled, so no message box is shown), and the host's calls that start and stop it.
+	/// </summary>
+	public abstract class TestAddinModuleBase : OBDELIXAddinModule
+	{
+		public readonly List<Exception> Errors = new List<Exception>();
+		private readonly IContainer components = new Container();
+
+		protected TestAddinModuleBase()
+		{
+			OnError += delegate(OBDELIXErrorEventArgs e)
+			{
+				e.Handled = true;
+				Errors.Add(e.Exception);
+			};
+		}
+
+		public override IContainer GetContainer()
+		{
+			return components;
+		}
+
+		/// <summary>
+		/// Connects the module to the host under the given ProgID, as the host loads it; loaded at the
+		/// host's start-up, the host then completes its start-up.
+		/// </summary>
+		public void Start(object host, string progId, ext_ConnectMode mode = ext_ConnectMode.ext_cm_Startup)
+		{
+			Array custom = new object[0];
+			((IDTExtensibility2)this).OnConnection(host, mode, new COMAddInModel(progId), ref custom);
+			if (mode == ext_ConnectMode.ext_cm_Startup)
+				((IDTExtensibility2)this).OnStartupComplete(ref custom);
+		}
+
+		/// <summary>Shuts the module down and disconnects it, as the host does.</summary>
+		public void Stop(ext_DisconnectMode mode = ext_DisconnectMode.ext_dm_HostShutdown)
+		{
+			Array custom = new object[0];
+			((IDTExtensibility2)this).OnBeginShutdown(ref custom);
+			((IDTExtensibility2)this).OnDisconnection(mode, ref custom);
+		}
+
+		/// <summary>Deletes the add-in's key of the ProgID under each of the given AddIns keys.</summary>
+		public static void DeleteAddinKey(string progId, params string[] addinsKeys)
+		{
+			foreach (string key in addinsKeys)
+				Registry.CurrentUser.DeleteSubKeyTree(key + progId, false);
+		}
+	}
+
+	/// <summary>
 	/// A Word add-in module with command bar components as the designer makes them: a bar with a
 	/// button (its image from an image list), a combo box and a popup holding a button, and a hooked
-	/// built-in control. Its errors are collected (Handled, so no message box is shown).
+	/// built-in control.
 	/// </summary>
 	[ProgId(CommandBarTestModule.ProgId)]
-	public class CommandBarTestModule : OBDELIXAddinModule
+	public class CommandBarTestModule : TestAddinModuleBase
 	{
 		public const string ProgId = "ObroVik.Tests.CommandBarTestModule";
 		public const string BarName = "ObroVik Command Bar Tests";
@@ -29,8 +83,6 @@ namespace ObroVik.Tests
 		public readonly OBDELIXCommandBarPopup Popup;
 		public readonly OBDELIXCommandBarButton PopupButton;
 		public readonly OBDELIXBuiltInControl BuiltInControl;
-		public readonly List<Exception> Errors = new List<Exception>();
-		private readonly IContainer components = new Container();
 
 		/// <summary>
 		/// The module with the given UpdateCounter of its bar, hooking the built-in control of the
@@ -38,6 +90,7 @@ namespace ObroVik.Tests
 		/// </summary>
 		public CommandBarTestModule(int updateCounter, int builtInId)
 		{
+			IContainer components = GetContainer();
 			ImageList images = new ImageList(components);
 			Bar = new OBDELIXCommandBar(components);
 			Button = new OBDELIXCommandBarButton(components);
@@ -81,16 +134,6 @@ namespace ObroVik.Tests
 
 			AddinName = "ObroVik Command Bar Tests";
 			SupportedApps = OBDELIXOfficeHostApp.ohaWord;
-			OnError += delegate(OBDELIXErrorEventArgs e)
-			{
-				e.Handled = true;
-				Errors.Add(e.Exception);
-			};
-		}
-
-		public override IContainer GetContainer()
-		{
-			return components;
 		}
 	}
 }
