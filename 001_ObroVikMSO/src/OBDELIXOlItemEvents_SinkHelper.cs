@@ -449,7 +449,7 @@ namespace ObroVik.MSO {
 			try
 			{
 				var eventArgs = new OBDELIXCancelEventArgs();
-				wrapper.ProcessReplyAll(item, eventArgs);
+				wrapper.BeforeDelete(item, eventArgs);
 				cancel = eventArgs.Cancel;
 			}
 			catch(Exception exception){module.DoError(exception);}

@@ -146,6 +146,59 @@ namespace ObroVik.Tests
 		}
 
 		[Fact]
+		public void AnItemsBeforeDeleteReachesTheItemEventsAndItsCancelReachesOutlook()
+		{
+			const string progId = "ObroVik.Tests.Outlook.BeforeDelete";
+			TestAddinModuleBase.DeleteAddinKey(progId, OutlookAddinsKey);
+			try
+			{
+				OutlookApplication outlook = new OutlookApplication();
+				using (TestOutlookAddinModule module = Connect(outlook, progId))
+				using (TestItemEvents itemEvents = new TestItemEvents(module))
+				{
+					OutlookItem mail = outlook.CreateItem(0);
+					Assert.True(itemEvents.ConnectTo(mail));
+
+					object[] args = { mail, false };
+					mail.Raise("BeforeDelete", args);
+
+					Assert.Equal(new object[] { mail }, itemEvents.Deleted);
+					Assert.True((bool)args[1]);
+					Disconnect(module);
+				}
+			}
+			finally
+			{
+				TestAddinModuleBase.DeleteAddinKey(progId, OutlookAddinsKey);
+			}
+		}
+
+		[Fact]
+		public void OnUpdateOfAnExplorersBarsReachesCommandBarsUpdate()
+		{
+			const string progId = "ObroVik.Tests.Outlook.CommandBarsUpdate";
+			TestAddinModuleBase.DeleteAddinKey(progId, OutlookAddinsKey);
+			try
+			{
+				OutlookApplication outlook = new OutlookApplication();
+				using (TestOutlookAddinModule module = Connect(outlook, progId))
+				{
+					int updates = 0;
+					module.OutlookEvents.CommandBarsUpdate += delegate { updates++; };
+
+					outlook.Explorers[1].CommandBars.Raise("OnUpdate");
+
+					Assert.Equal(1, updates);
+					Disconnect(module);
+				}
+			}
+			finally
+			{
+				TestAddinModuleBase.DeleteAddinKey(progId, OutlookAddinsKey);
+			}
+		}
+
+		[Fact]
 		public void AnItemAddedToAWatchedFolderReachesTheItemsEvents()
 		{
 			const string progId = "ObroVik.Tests.Outlook.Items";
@@ -298,6 +351,41 @@ namespace ObroVik.Tests
 			AddinName = "ObroVik Outlook Tests";
 			SupportedApps = OBDELIXOfficeHostApp.ohaOutlook;
 		}
+	}
+
+	/// <summary>
+	/// Watches one item: records the items its BeforeDelete names, cancelling it.
+	/// </summary>
+	public class TestItemEvents : OBDELIXOutlookItemEvents
+	{
+		public readonly List<object> Deleted = new List<object>();
+
+		public TestItemEvents(OBDELIXAddinModule module)
+			: base(module)
+		{
+		}
+
+		public override void BeforeDelete(object item, OBDELIXCancelEventArgs e)
+		{
+			Deleted.Add(item);
+			e.Cancel = true;
+		}
+
+		public override void ProcessAttachmentAdd(object attachment) {}
+		public override void ProcessAttachmentRead(object attachment) {}
+		public override void ProcessBeforeAttachmentSave(object attachment, OBDELIXCancelEventArgs e) {}
+		public override void ProcessBeforeCheckNames(OBDELIXCancelEventArgs e) {}
+		public override void ProcessClose(OBDELIXCancelEventArgs e) {}
+		public override void ProcessCustomAction(object action, object response, OBDELIXCancelEventArgs e) {}
+		public override void ProcessCustomPropertyChange(string name) {}
+		public override void ProcessForward(object forward, OBDELIXCancelEventArgs e) {}
+		public override void ProcessOpen(OBDELIXCancelEventArgs e) {}
+		public override void ProcessPropertyChange(string name) {}
+		public override void ProcessRead() {}
+		public override void ProcessReply(object response, OBDELIXCancelEventArgs e) {}
+		public override void ProcessReplyAll(object response, OBDELIXCancelEventArgs e) {}
+		public override void ProcessSend(OBDELIXCancelEventArgs e) {}
+		public override void ProcessWrite(OBDELIXCancelEventArgs e) {}
 	}
 
 	/// <summary>

@@ -1,5 +1,5 @@
 // Stand-in for the Office host: the in-memory command bars of an Office application
-// (Microsoft.Office.Core.CommandBars).
+// (Microsoft.Office.Core.CommandBars), with the events of _CommandBarsEvents.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -10,9 +10,10 @@ namespace OfficeStubs
 {
 	/// <summary>
 	/// The command bars of a stand-in host: bars found by name or 1-based position, added and deleted,
-	/// and searched for controls. Records the built-in actions the host ran.
+	/// and searched for controls. Records the built-in actions the host ran. The connection-point
+	/// container of the command bars events (_CommandBarsEvents: OnUpdate, raised when the bars change).
 	/// </summary>
-	public class CommandBarsModel : CommandBars
+	public class CommandBarsModel : ConnectionPointContainer, CommandBars
 	{
 		#region Fields
 
@@ -27,6 +28,7 @@ namespace OfficeStubs
 		/// Creates an empty set of command bars; a host fills in its built-in bars with AddBuiltIn.
 		/// </summary>
 		public CommandBarsModel()
+			: base("000C0352-0000-0000-C000-000000000046")
 		{
 		}
 
