@@ -60,6 +60,25 @@ namespace ObroVik.Tests
 		}
 
 		[Fact]
+		public void Word2000sEventsComeThroughApplicationEvents2AndTheCancelReachesWord()
+		{
+			WordApplication word = new WordApplication("9.0");
+			List<object> events = new List<object>();
+			using (HostEventsTestModule module = new HostEventsTestModule())
+			{
+				module.Events<OBDELIXWordAppEvents>().DocumentBeforeClose += (sender, e) => { events.Add(e.HostObj); e.Cancel = true; };
+				module.Start(word, HostEventsTestModule.ProgId);
+
+				WordDocument document = word.Documents[1];
+				document.Close();
+				Stop(module, word);
+
+				Assert.Equal(new object[] { document }, events);
+				Assert.Equal(1, word.Documents.Count);
+			}
+		}
+
+		[Fact]
 		public void ExcelHandsOnItsOpenWorkbookAndItsEvents()
 		{
 			ExcelApplication excel = new ExcelApplication();

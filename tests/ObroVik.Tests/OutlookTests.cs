@@ -199,6 +199,42 @@ namespace ObroVik.Tests
 		}
 
 		[Fact]
+		public void Outlook2000sExplorerAndItemEventsComeThroughTheOlderSinks()
+		{
+			const string progId = "ObroVik.Tests.Outlook.Outlook2000";
+			TestAddinModuleBase.DeleteAddinKey(progId, OutlookAddinsKey);
+			try
+			{
+				OutlookApplication outlook = new OutlookApplication("9.0");
+				using (TestOutlookAddinModule module = Connect(outlook, progId))
+				using (TestItemEvents itemEvents = new TestItemEvents(module))
+				{
+					OutlookNameSpace session = outlook.GetNamespace("MAPI");
+					OutlookExplorer explorer = outlook.Explorers[1];
+					List<string> switches = new List<string>();
+					module.OlExplorerFolderSwitch += delegate(object sender, object window) { switches.Add(((OutlookExplorer)window).CurrentFolder.Name); };
+					OutlookItem mail = outlook.CreateItem(0);
+					Assert.True(itemEvents.ConnectTo(mail));
+
+					explorer.CurrentFolder = session.GetDefaultFolder(10);
+					Assert.False(IsShown(explorer.CommandBars, TestOutlookAddinModule.ExplorerBarName));
+					explorer.CurrentFolder = session.GetDefaultFolder(6);
+					Assert.True(IsShown(explorer.CommandBars, TestOutlookAddinModule.ExplorerBarName));
+					mail.Send();
+
+					Assert.Equal(new string[] { "Contacts", "Inbox" }, switches);
+					Assert.Equal(1, itemEvents.Sends);
+					Assert.False(mail.Sent);
+					Disconnect(module);
+				}
+			}
+			finally
+			{
+				TestAddinModuleBase.DeleteAddinKey(progId, OutlookAddinsKey);
+			}
+		}
+
+		[Fact]
 		public void AnItemAddedToAWatchedFolderReachesTheItemsEvents()
 		{
 			const string progId = "ObroVik.Tests.Outlook.Items";
@@ -354,11 +390,13 @@ namespace ObroVik.Tests
 	}
 
 	/// <summary>
-	/// Watches one item: records the items its BeforeDelete names, cancelling it.
+	/// Watches one item: records the items its BeforeDelete names and counts its sends, cancelling
+	/// both.
 	/// </summary>
 	public class TestItemEvents : OBDELIXOutlookItemEvents
 	{
 		public readonly List<object> Deleted = new List<object>();
+		public int Sends;
 
 		public TestItemEvents(OBDELIXAddinModule module)
 			: base(module)
@@ -368,6 +406,12 @@ namespace ObroVik.Tests
 		public override void BeforeDelete(object item, OBDELIXCancelEventArgs e)
 		{
 			Deleted.Add(item);
+			e.Cancel = true;
+		}
+
+		public override void ProcessSend(OBDELIXCancelEventArgs e)
+		{
+			Sends++;
 			e.Cancel = true;
 		}
 
@@ -384,7 +428,6 @@ namespace ObroVik.Tests
 		public override void ProcessRead() {}
 		public override void ProcessReply(object response, OBDELIXCancelEventArgs e) {}
 		public override void ProcessReplyAll(object response, OBDELIXCancelEventArgs e) {}
-		public override void ProcessSend(OBDELIXCancelEventArgs e) {}
 		public override void ProcessWrite(OBDELIXCancelEventArgs e) {}
 	}
 

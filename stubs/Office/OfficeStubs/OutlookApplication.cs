@@ -17,17 +17,21 @@ namespace OfficeStubs
 		private readonly OutlookExplorers explorers;
 		private readonly OutlookInspectors inspectors;
 		private ConnectionPointContainer activeWindow;
+		private readonly string version;
 
 		#endregion
 
 		#region Constructors
 
 		/// <summary>
-		/// Starts the stand-in Outlook with its MAPI namespace and one active explorer on the Inbox.
+		/// Starts the stand-in Outlook of the given version ("11.0.0.8217", Outlook 2003, by default;
+		/// "9.0" for Outlook 2000, whose events come through the interfaces without _10) with its MAPI
+		/// namespace and one active explorer on the Inbox.
 		/// </summary>
-		public OutlookApplication()
+		public OutlookApplication(string version = "11.0.0.8217")
 			: base("0006304E-0000-0000-C000-000000000046", "0006300E-0000-0000-C000-000000000046")
 		{
+			this.version = version;
 			session = new OutlookNameSpace(this);
 			explorers = new OutlookExplorers(this);
 			inspectors = new OutlookInspectors(this);
@@ -47,10 +51,10 @@ namespace OfficeStubs
 			get { return "Outlook"; }
 		}
 
-		/// <summary>"11.0.0.8217" (Outlook 2003, whose events come through the _10 interfaces).</summary>
+		/// <summary>The version Outlook was started with ("11.0.0.8217": Outlook 2003, whose events come through the _10 interfaces).</summary>
 		public string Version
 		{
-			get { return "11.0.0.8217"; }
+			get { return version; }
 		}
 
 		/// <summary>The open explorer windows.</summary>

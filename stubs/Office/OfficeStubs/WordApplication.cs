@@ -23,6 +23,7 @@ namespace OfficeStubs
 		private readonly CommandBarsModel commandBars = new CommandBarsModel();
 		private readonly WordTemplate normalTemplate = new WordTemplate(@"C:\Documents and Settings\User\Application Data\Microsoft\Templates\Normal.dot");
 		private readonly WordDocuments documents;
+		private readonly string version;
 		private bool hasQuit;
 
 		#endregion
@@ -30,11 +31,14 @@ namespace OfficeStubs
 		#region Constructors
 
 		/// <summary>
-		/// Starts the stand-in Word with one blank document ("Document1") and its built-in bars.
+		/// Starts the stand-in Word of the given version ("11.0", Word 2003, by default; "9.0" for Word
+		/// 2000, whose events come through ApplicationEvents2) with one blank document ("Document1") and
+		/// its built-in bars.
 		/// </summary>
-		public WordApplication()
+		public WordApplication(string version = "11.0")
 			: base("000209FE-0000-0000-C000-000000000046", "00020A00-0000-0000-C000-000000000046")
 		{
+			this.version = version;
 			CommandBarModel menuBar = commandBars.AddBuiltIn("Menu Bar", MsoBarPosition.msoBarMenuBar);
 			CommandBarPopupModel file = (CommandBarPopupModel)menuBar.ControlsModel.AddBuiltIn(MsoControlType.msoControlPopup, 30002, "&File");
 			((CommandBarModel)file.CommandBar).ControlsModel.AddBuiltIn(MsoControlType.msoControlButton, 106, "&Close");
@@ -58,10 +62,10 @@ namespace OfficeStubs
 			get { return "Microsoft Word"; }
 		}
 
-		/// <summary>"11.0" (Word 2003, whose events come through ApplicationEvents3).</summary>
+		/// <summary>The version Word was started with ("11.0": Word 2003, whose events come through ApplicationEvents3).</summary>
 		public string Version
 		{
-			get { return "11.0"; }
+			get { return version; }
 		}
 
 		/// <summary>Word's command bars.</summary>
