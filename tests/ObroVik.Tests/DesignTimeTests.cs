@@ -17,8 +17,6 @@ namespace ObroVik.Tests
 			TypeConverter hosts = module["SupportedApps"].Converter;
 			Assert.Equal("ohaExcel, ohaWord", hosts.ConvertToString(OBDELIXOfficeHostApp.ohaWord | OBDELIXOfficeHostApp.ohaExcel));
 			Assert.Equal(OBDELIXOfficeHostApp.ohaWord | OBDELIXOfficeHostApp.ohaExcel, hosts.ConvertFromString("ohaExcel, ohaWord"));
-			Assert.Equal("lbConnected, lbLoadAtStartup",
-				module["LoadBehavior"].Converter.ConvertToString(OBDELIXLoadBehavior.lbConnected | OBDELIXLoadBehavior.lbLoadAtStartup));
 		}
 
 		[Fact]

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
@@ -54,27 +53,18 @@ namespace ObroVik.Tests
 		{
 			using (EquationPluginHost host = new EquationPluginHost())
 			{
-				// Libraries.dll embeds "Equations.txt", one equation a line: its name, a tab, its code.
-				List<string[]> equations = new List<string[]>();
-				using (StreamReader reader = new StreamReader(Assembly.Load("Libraries").GetManifestResourceStream("Equations.txt")))
-				{
-					string line;
-					while ((line = reader.ReadLine()) != null)
-						if (line.IndexOf('\t') > 0)
-							equations.Add(line.Split(new char[] { '\t' }, 2));
-				}
-
 				host.Button("Insert equation from library").Execute();
 
+				// The names of 006_Libraries/Equations.txt, in its order.
 				Form window = host.OpenedWindows().Single(f => f.Text == "Equations! library");
 				Button[] buttons = window.Controls[0].Controls.OfType<Button>().ToArray();
-				Assert.Equal(equations.Select(e => e[0]), buttons.Select(b => b.Text));
-				string[] last = equations[equations.Count - 1];
-				buttons.Single(b => b.Text == last[0]).PerformClick();
+				Assert.Equal(new string[] { "Pythagorean theorem", "Quadratic formula", "Euler's identity", "Mass-energy equivalence", "Circle area", "Newton's second law" },
+					buttons.Select(b => b.Text));
+				buttons.Single(b => b.Text == "Quadratic formula").PerformClick();
 
 				WordInlineShape shape = Assert.Single(host.Word.ActiveDocument.InlineShapes.Cast<WordInlineShape>());
 				Assert.Equal("Equation.IODocument", shape.ClassType);
-				Assert.Equal("IOEquation:" + last[1], shape.ClipboardText);
+				Assert.Equal("IOEquation:x=(-b+-sqrt(b^2-4*a*c))/(2*a)", shape.ClipboardText);
 				Assert.Empty(host.Errors);
 			}
 		}

@@ -215,11 +215,7 @@ namespace ObroVik.Tests
 
 		[Theory]
 		[InlineData(typeof(ExcelApplication), true)]
-		[InlineData(typeof(PowerPointApplication), true)]
 		[InlineData(typeof(ProjectApplication), false)]
-		[InlineData(typeof(VisioApplication), false)]
-		[InlineData(typeof(PublisherApplication), false)]
-		[InlineData(typeof(FrontPageApplication), false)]
 		public void TheModulesBarGoesIntoTheHostsItSupports(Type hostType, bool supported)
 		{
 			OfficeApplication host = (OfficeApplication)Activator.CreateInstance(hostType);

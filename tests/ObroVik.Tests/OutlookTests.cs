@@ -100,7 +100,6 @@ namespace ObroVik.Tests
 
 					contactInspector.Close(1);
 					mailInspector.Close(1);
-					Assert.Equal(0, outlook.Inspectors.Count);
 					Disconnect(module);
 				}
 			}

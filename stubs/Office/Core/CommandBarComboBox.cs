@@ -19,9 +19,6 @@ namespace Microsoft.Office.Core
 		/// <summary>Number of list items.</summary>
 		int ListCount { get; }
 
-		/// <summary>1-based position of the selected list item; 0 when none.</summary>
-		int ListIndex { get; set; }
-
 		/// <summary>Raised when the text changes.</summary>
 		event _CommandBarComboBoxEvents_ChangeEventHandler Change;
 	}

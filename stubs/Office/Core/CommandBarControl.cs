@@ -28,9 +28,6 @@ namespace Microsoft.Office.Core
 		/// <summary>Caption of the control.</summary>
 		string Caption { get; set; }
 
-		/// <summary>Tooltip of the control.</summary>
-		string TooltipText { get; set; }
-
 		/// <summary>Description shown in the status bar.</summary>
 		string DescriptionText { get; set; }
 

@@ -7,7 +7,7 @@ namespace OfficeStubs
 {
 	/// <summary>
 	/// An edit box, drop-down list or combo box of a stand-in command bar. Setting Text to another
-	/// value (or ListIndex to another item, or Execute) raises Change, as the user's input does.
+	/// value (or Execute) raises Change, as the user's input does.
 	/// </summary>
 	public class CommandBarComboBoxModel : CommandBarControlModel, CommandBarComboBox
 	{
@@ -47,13 +47,6 @@ namespace OfficeStubs
 		public int ListCount
 		{
 			get { Alive(); return items.Count; }
-		}
-
-		/// <summary>1-based position of the list item equal to Text, 0 when none; setting it selects that item (0 empties the text).</summary>
-		public int ListIndex
-		{
-			get { Alive(); return items.IndexOf(text) + 1; }
-			set { Text = value == 0 ? "" : items[value - 1]; }
 		}
 
 		/// <summary>The list items, in order.</summary>

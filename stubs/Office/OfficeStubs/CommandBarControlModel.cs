@@ -21,7 +21,6 @@ namespace OfficeStubs
 		private string tag = "";
 		private string onAction = "";
 		private string caption;
-		private string tooltipText = "";
 		private string descriptionText = "";
 		private string parameter = "";
 		private bool visible = true;
@@ -95,13 +94,6 @@ namespace OfficeStubs
 		{
 			get { Alive(); return caption; }
 			set { Alive(); caption = value; }
-		}
-
-		/// <summary>Tooltip of the control.</summary>
-		public string TooltipText
-		{
-			get { Alive(); return tooltipText; }
-			set { Alive(); tooltipText = value; }
 		}
 
 		/// <summary>Description shown in the status bar.</summary>

@@ -24,7 +24,6 @@ namespace OfficeStubs
 		private readonly WordTemplate normalTemplate = new WordTemplate(@"C:\Documents and Settings\User\Application Data\Microsoft\Templates\Normal.dot");
 		private readonly WordDocuments documents;
 		private readonly string version;
-		private bool hasQuit;
 
 		#endregion
 
@@ -103,12 +102,6 @@ namespace OfficeStubs
 			get { return normalTemplate; }
 		}
 
-		/// <summary>True once Quit was called.</summary>
-		public bool HasQuit
-		{
-			get { return hasQuit; }
-		}
-
 		#endregion
 
 		#region Methods
@@ -126,11 +119,10 @@ namespace OfficeStubs
 					bar.Delete();
 		}
 
-		/// <summary>Quits Word: raises Quit and sets HasQuit.</summary>
+		/// <summary>Quits Word: raises Quit.</summary>
 		public void Quit()
 		{
 			Raise("Quit");
-			hasQuit = true;
 		}
 
 		#endregion
