@@ -33,7 +33,7 @@ namespace ObroVik.MSO
 
 		~OBDELIXAddinAdditionalModule()
 		{
-			base.Dispose();
+			Dispose(false);
 		}
 
 		/// <summary>

@@ -22,6 +22,7 @@ namespace ObroVik.MSO
 		/// <param name="container">The container of this component.</param>
 		public OBDELIXAddinAdditionalModuleItem(IContainer container)
 		{
+			container.Add(this);
 			InitializeComponent();
 		}
 

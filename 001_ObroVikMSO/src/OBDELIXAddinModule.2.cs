@@ -156,15 +156,16 @@ namespace ObroVik.MSO
 				}
 			}
 
-			// Reopened writable. Once the first start's work has run (Install ends a first start),
-			// the mode is stored as normal.
+			// Reopened writable. Once the start's work has run, the mode is stored as normal, on
+			// every host (Access and MapPoint do not go through Install here); an uninstall mode
+			// stays.
 			regKeyApp = null;
 			try
 			{
 				regKeyApp = Registry.CurrentUser.OpenSubKey(GetRegKey(applicationType, progID), true);
 				if (regKeyApp != null)
 				{
-					if (startMode == OBDELIXStartMode.smNormal) 
+					if (startMode != OBDELIXStartMode.smUninstall) 
 					{
 						regKeyApp.SetValue("OBDELIXStartMode", Consts.obdelixStartModeNames[IndexOfStartUp(OBDELIXStartMode.smNormal)]);
 					}

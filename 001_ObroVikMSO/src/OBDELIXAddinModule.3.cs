@@ -122,100 +122,107 @@ namespace ObroVik.MSO
 
 			timerLocked = true;
 
-			object currentProject= applicationObject.GetType().InvokeMember("CurrentProject", BindingFlags.GetProperty, null, applicationObject, null);
-			if(currentProject!=null)
+			object currentProject = null;
+			try
 			{
-				string fullName = "";
-				bool isConnected = false;
-				try
+				currentProject= applicationObject.GetType().InvokeMember("CurrentProject", BindingFlags.GetProperty, null, applicationObject, null);
+				if(currentProject!=null)
 				{
-					isConnected = Convert.ToBoolean(currentProject.GetType().InvokeMember("IsConnected", BindingFlags.GetProperty, null, currentProject, null));
-					fullName = Convert.ToString(currentProject.GetType().InvokeMember("FullName", BindingFlags.GetProperty, null, currentProject, null));
-				}
-				catch{}
-				if(isConnected)
-				{
-					// On a switch to another database, the close event fires and cached command
-					// bar references are dropped before the open event below, so handlers never
-					// see the old bars under the new database.
-					if(dbLoaded && dbFullName != fullName)
+					string fullName = "";
+					bool isConnected = false;
+					try
 					{
+						isConnected = Convert.ToBoolean(currentProject.GetType().InvokeMember("IsConnected", BindingFlags.GetProperty, null, currentProject, null));
+						fullName = Convert.ToString(currentProject.GetType().InvokeMember("FullName", BindingFlags.GetProperty, null, currentProject, null));
+					}
+					catch{}
+					if(isConnected)
+					{
+						// On a switch to another database, the close event fires and cached command
+						// bar references are dropped before the open event below, so handlers never
+						// see the old bars under the new database.
+						if(dbLoaded && dbFullName != fullName)
+						{
+							if(evtByName["Microsoft Access Events"] is OBDELIXAccessAppEvents)
+								(evtByName["Microsoft Access Events"] as OBDELIXAccessAppEvents).DoCloseDatabase();
+							this.ClearAccessCommandBarsInterfaces();
+						}
+						if(!dbLoaded || dbFullName != fullName)
+						{
+							dbLoaded = true;
+							if(obdelixComponents!=null)
+								foreach(System.ComponentModel.IComponent component in obdelixComponents.Components)
+								{
+									if(component is OBDELIXAccessAppEvents)
+									{
+										(component as OBDELIXAccessAppEvents).AddinModule = this;
+										evtByName[(component as OBDELIXAccessAppEvents).ClassName] = component;
+										// Only the first Access events component is registered under
+										// its ClassName.
+										break;
+									}
+								}
+							if(evtByName["Microsoft Access Events"] is OBDELIXAccessAppEvents)
+								(evtByName["Microsoft Access Events"] as OBDELIXAccessAppEvents).DoOpenDatabase();
+							dbFullName = fullName;
+							try
+							{
+								// The add-in's bars and controls are set up again for the new
+								// database; failures here must not stop the poll.
+								this.Install();
+							}
+							catch{}
+						}
+						else
+						{
+							string name = null;
+							OBDELIXAcObjectType type = OBDELIXAcObjectType.obdelixAcDefault;
+							OBDELIXAcObjectState state = OBDELIXAcObjectState.acObjStateDefault;
+							try
+							{
+								name = Convert.ToString(applicationObject.GetType().InvokeMember("CurrentObjectName", BindingFlags.GetProperty, null, applicationObject, null));
+								type = (OBDELIXAcObjectType)Convert.ToInt32(applicationObject.GetType().InvokeMember("CurrentObjectType", BindingFlags.GetProperty, null, applicationObject, null));
+								// The object state is read only for a named object; with no current
+								// object it stays at its default.
+								if(name != null && name != string.Empty)
+									state = (OBDELIXAcObjectState)Convert.ToInt32(applicationObject.GetType().InvokeMember("SysCmd", BindingFlags.InvokeMethod, null, applicationObject, new object[]{10, type, name}));
+							}
+							catch{}
+							// The change event fires only when name, type or state differs from the
+							// last tick; otherwise each tick raises the idle event.
+							if(name != currentObjectName ||
+								type != currentObjectType ||
+								state != currentObjectState)
+							{
+								currentObjectName = name;
+								currentObjectType = type;
+								currentObjectState = state;
+								if(evtByName["Microsoft Access Events"] is OBDELIXAccessAppEvents)
+									(evtByName["Microsoft Access Events"] as OBDELIXAccessAppEvents).DoCurrentObjectChanged(currentObjectName, currentObjectType, currentObjectState);
+							}
+							else if(evtByName["Microsoft Access Events"] is OBDELIXAccessAppEvents)
+								(evtByName["Microsoft Access Events"] as OBDELIXAccessAppEvents).DoAccessIdle();
+						}
+					}
+					else if(dbLoaded)
+					{
+						dbLoaded = false;
+						// Records the last name read so a later reconnect to the same file counts as a
+						// change only through dbLoaded.
+						dbFullName = fullName;
 						if(evtByName["Microsoft Access Events"] is OBDELIXAccessAppEvents)
 							(evtByName["Microsoft Access Events"] as OBDELIXAccessAppEvents).DoCloseDatabase();
 						this.ClearAccessCommandBarsInterfaces();
 					}
-					if(!dbLoaded || dbFullName != fullName)
-					{
-						dbLoaded = true;
-						if(obdelixComponents!=null)
-							foreach(System.ComponentModel.IComponent component in obdelixComponents.Components)
-							{
-								if(component is OBDELIXAccessAppEvents)
-								{
-									(component as OBDELIXAccessAppEvents).AddinModule = this;
-									evtByName[(component as OBDELIXAccessAppEvents).ClassName] = component;
-									// Only the first Access events component is registered under
-									// its ClassName.
-									break;
-								}
-							}
-						if(evtByName["Microsoft Access Events"] is OBDELIXAccessAppEvents)
-							(evtByName["Microsoft Access Events"] as OBDELIXAccessAppEvents).DoOpenDatabase();
-						dbFullName = fullName;
-						try
-						{
-							// The add-in's bars and controls are set up again for the new
-							// database; failures here must not stop the poll.
-							this.Install();
-						}
-						catch{}
-					}
-					else
-					{
-						string name = null;
-						OBDELIXAcObjectType type = OBDELIXAcObjectType.obdelixAcDefault;
-						OBDELIXAcObjectState state = OBDELIXAcObjectState.acObjStateDefault;
-						try
-						{
-							name = Convert.ToString(applicationObject.GetType().InvokeMember("CurrentObjectName", BindingFlags.GetProperty, null, applicationObject, null));
-							type = (OBDELIXAcObjectType)Convert.ToInt32(applicationObject.GetType().InvokeMember("CurrentObjectType", BindingFlags.GetProperty, null, applicationObject, null));
-							// The object state is read only for a named object; with no current
-							// object it stays at its default.
-							if(name != null && name != string.Empty)
-								state = (OBDELIXAcObjectState)Convert.ToInt32(applicationObject.GetType().InvokeMember("SysCmd", BindingFlags.InvokeMethod, null, applicationObject, new object[]{10, type, name}));
-						}
-						catch{}
-						// The change event fires only when name, type or state differs from the
-						// last tick; otherwise each tick raises the idle event.
-						if(name != currentObjectName ||
-							type != currentObjectType ||
-							state != currentObjectState)
-						{
-							currentObjectName = name;
-							currentObjectType = type;
-							currentObjectState = state;
-							if(evtByName["Microsoft Access Events"] is OBDELIXAccessAppEvents)
-								(evtByName["Microsoft Access Events"] as OBDELIXAccessAppEvents).DoCurrentObjectChanged(currentObjectName, currentObjectType, currentObjectState);
-						}
-						else if(evtByName["Microsoft Access Events"] is OBDELIXAccessAppEvents)
-							(evtByName["Microsoft Access Events"] as OBDELIXAccessAppEvents).DoAccessIdle();
-					}
 				}
-				else if(dbLoaded)
-				{
-					dbLoaded = false;
-					// Records the last name read so a later reconnect to the same file counts as a
-					// change only through dbLoaded.
-					dbFullName = fullName;
-					if(evtByName["Microsoft Access Events"] is OBDELIXAccessAppEvents)
-						(evtByName["Microsoft Access Events"] as OBDELIXAccessAppEvents).DoCloseDatabase();
-					this.ClearAccessCommandBarsInterfaces();
-				}
-				// The project object is fetched fresh on every tick, so it is released here each
-				// time.
-				Globals.ReleaseComObject(currentProject);
 			}
-			timerLocked = false;
+			finally
+			{
+				// The project object is fetched fresh on every tick, so it is released here each
+				// time; the poll is unlocked even when a read or a handler throws.
+				Globals.ReleaseComObject(currentProject);
+				timerLocked = false;
+			}
 		}
 		/// <summary>
 		/// Drops cached COM references to bars and controls so they are looked up again against the
@@ -566,7 +573,8 @@ namespace ObroVik.MSO
 									{
 										try
 										{
-											for(int i = 1; i <= bar.Controls.Count; i++)
+											// Backwards, so the 1-based positions of the controls still to go stay valid.
+											for(int i = bar.Controls.Count; i >= 1; i--)
 											{
 												if(bar.Controls[i].Type == MsoControlType.msoControlPopup)
 													DeletePopup(bar.Controls[i] as CommandBarPopup);

@@ -358,8 +358,8 @@ namespace ObroVik.MSO
 				{
 					parent = null;
 				}
-				// When Parent fails or is not a folder, the loop ends and the last object is
-				// released by the ReleaseComObject after the loop.
+				// When Parent is not a folder, the loop ends and that object is released after the
+				// loop; when Parent fails, the folder released here was the last one.
 				Globals.ReleaseComObject(folder);
 				if (parent != null)
 				{
@@ -371,7 +371,8 @@ namespace ObroVik.MSO
 			}
 			if (fullName != string.Empty && fullName[0] == '\\')
 				fullName = fullName.Remove(0, 1);
-			Globals.ReleaseComObject(folder);
+			if (parent != null)
+				Globals.ReleaseComObject(folder);
 			return fullName;
 		}
 

@@ -326,7 +326,7 @@ namespace ObroVik.MSO
 			protected OBDELIXOutlookAppEvents events = null;
 			private IOlInspector olInspector = null;
 			private ArrayList installedCommandBars;
-			private string folderName;
+			private string folderName = string.Empty;
 			private int itemClass = 0;
 
 			/// <summary>
@@ -1248,9 +1248,8 @@ namespace ObroVik.MSO
 				{
 					this.events.DoWorkbookNewSheet(workbook, sheet);
 				}
-				// Only the workbook is released here; the sheet reference is passed on and left as
-				// it is.
 				Globals.ReleaseComObject(workbook);
+				Globals.ReleaseComObject(sheet);
 			}
 
 			void IExcelApplicationEvents.WorkbookAddinInstall(object workbook)

@@ -143,9 +143,9 @@ namespace ObroVik.MSO
 
 		~OBDELIXAddinModule()
 		{
-			// Calls the base parameterless Dispose, not Dispose(false), so on the finalizer thread
-			// this goes through Dispose(bool) with disposing true.
-			base.Dispose();
+			// On the finalizer thread only Dispose(false) runs: the teardown of the COM objects,
+			// sinks and components is left to an explicit Dispose.
+			Dispose(false);
 		}
 
 		/// <summary>

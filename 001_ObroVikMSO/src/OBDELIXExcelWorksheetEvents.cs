@@ -273,7 +273,7 @@ namespace ObroVik.MSO {
 			this.connected = false;
 
 			// Unadvise runs only when a cookie was obtained. An Unadvise error is ignored so that
-			// cleanup still resets state.
+			// cleanup still resets state. A connection point found without a cookie is released too.
 			if (m_Cookie != 0 && m_oConnectionPoint != null) {
 				try {
 					m_oConnectionPoint.Unadvise(m_Cookie); //remove the Excel events
@@ -282,8 +282,9 @@ namespace ObroVik.MSO {
 
 				m_Cookie = 0;
 				this.xlWorksheetObj = null;
-				Globals.ReleaseComObject(m_oConnectionPoint);
 			}
+			Globals.ReleaseComObject(m_oConnectionPoint);
+			m_oConnectionPoint = null;
 		}
 		#endregion
 

@@ -150,6 +150,7 @@ namespace ObroVik.MSO
 		#region Constructor
 		public OBDELIXOlFolderPage(System.ComponentModel.IContainer container) 
 		{
+			container.Add(this);
 			InitializeComponent();
 		}
 		public OBDELIXOlFolderPage()

@@ -156,9 +156,12 @@ namespace ObroVik.MSO
             
 				// The folder came from the caller, so it is only dropped, never released here.
 				olFolderObj = null;
-				Globals.ReleaseComObject(olFolders);
-				Globals.ReleaseComObject(m_oConnectionPoint);
 			}
+			// The folders collection and the connection point are released even without a cookie.
+			Globals.ReleaseComObject(olFolders);
+			olFolders = null;
+			Globals.ReleaseComObject(m_oConnectionPoint);
+			m_oConnectionPoint = null;
 		}
 
 		internal object FolderObj

@@ -110,9 +110,9 @@ namespace ObroVik.MSO
 			// current connection.
 			if (module.HostType != OBDELIXOfficeHostApp.ohaOutlook)
 				return false;
-			// A live connection is dropped first, so one helper never holds two advises.
-			if (m_Cookie != 0)
-				RemoveConnection();
+			// An earlier connection, live or failed, is dropped first, so one helper never holds
+			// two advises and a folder obtained by the helper is not kept as owned.
+			RemoveConnection();
 
 			try
 			{
@@ -166,8 +166,7 @@ namespace ObroVik.MSO
 
 			if (module.HostType != OBDELIXOfficeHostApp.ohaOutlook)
 				return false;
-			if (m_Cookie != 0)
-				RemoveConnection();
+			RemoveConnection();
 
 			try
 			{
@@ -217,13 +216,15 @@ namespace ObroVik.MSO
 					// Unadvise errors are ignored so the rest of the cleanup still runs.
 					try{m_oConnectionPoint.Unadvise(m_Cookie);}catch{}
 					m_Cookie = 0;
-            
-					Globals.ReleaseComObject(olItems);
-					Globals.ReleaseComObject(m_oConnectionPoint);
-					if(owner4Folder)
-						Globals.ReleaseComObject(olFolderObj);
-					olFolderObj = null;
 				}
+				// What a connect obtained is released whether or not the advise gave a cookie.
+				Globals.ReleaseComObject(olItems);
+				olItems = null;
+				Globals.ReleaseComObject(m_oConnectionPoint);
+				m_oConnectionPoint = null;
+				if(owner4Folder)
+					Globals.ReleaseComObject(olFolderObj);
+				olFolderObj = null;
 			}
 			finally
 			{

@@ -180,8 +180,7 @@ namespace ObroVik.MSO
 		{
 			if (module.HostType != OBDELIXOfficeHostApp.ohaOutlook)
 				return false;
-			if (m_Cookie != 0)
-				RemoveConnection();
+			RemoveConnection();
 			try
 			{
 				olItemObj = olItem;
@@ -216,8 +215,10 @@ namespace ObroVik.MSO
 					m_Cookie = 0;    
 					// The item is only dropped, not released; it still belongs to the caller.
 					olItemObj = null;
-					Globals.ReleaseComObject(m_oConnectionPoint);
 				}	
+				// A connection point found without a cookie is released too.
+				Globals.ReleaseComObject(m_oConnectionPoint);
+				m_oConnectionPoint = null;
 			}
 			finally
 			{

@@ -172,8 +172,8 @@ namespace ObroVik.MSO
 											{
 												try
 												{
-													// Any failure while adding ends in the empty catch
-													// below and leaves ctrl9 null, so nothing is bound
+													// Any failure while adding is reported through
+													// DoError and leaves ctrl9 null, so nothing is bound
 													// to the control.
 													ctrl9 = cb9old.Controls.Add(Type.Missing, control._Id, control._Parameter, (pos == 0) ? Type.Missing : pos, control.Temporary);
 												}
@@ -184,8 +184,9 @@ namespace ObroVik.MSO
 												}
 											}
 										}
-										catch
+										catch (Exception ex)
 										{
+											DoError(ex);
 										}
 									}
 									else
@@ -212,8 +213,9 @@ namespace ObroVik.MSO
 													}
 												}
 											}
-											catch
+											catch (Exception ex)
 											{
+												DoError(ex);
 											}
 										}
 										else
@@ -236,8 +238,9 @@ namespace ObroVik.MSO
 													}
 												}
 											}
-											catch
+											catch (Exception ex)
 											{
+												DoError(ex);
 											}
 										}
 									}
@@ -434,8 +437,9 @@ namespace ObroVik.MSO
 													}
 												}
 											}
-											catch
+											catch (Exception ex)
 											{
+												DoError(ex);
 											}
 										}
 										else
@@ -465,8 +469,9 @@ namespace ObroVik.MSO
 														}
 													}
 												}
-												catch
+												catch (Exception ex)
 												{
+													DoError(ex);
 												}
 											}
 											else
@@ -492,8 +497,9 @@ namespace ObroVik.MSO
 														}
 													}
 												}
-												catch
+												catch (Exception ex)
 												{
+													DoError(ex);
 												}
 											}
 										}
@@ -644,8 +650,9 @@ namespace ObroVik.MSO
 													}
 												}
 											}
-											catch
+											catch (Exception ex)
 											{
+												DoError(ex);
 											}
 										}
 										else
@@ -675,8 +682,9 @@ namespace ObroVik.MSO
 														}
 													}
 												}
-												catch
+												catch (Exception ex)
 												{
+													DoError(ex);
 												}
 											}
 											else
@@ -702,8 +710,9 @@ namespace ObroVik.MSO
 														}
 													}
 												}
-												catch
+												catch (Exception ex)
 												{
+													DoError(ex);
 												}
 											}
 										}
@@ -949,8 +958,9 @@ namespace ObroVik.MSO
 														}
 													}
 												}
-												catch
+												catch (Exception ex)
 												{
+													DoError(ex);
 												}
 											}
 											else
@@ -975,8 +985,9 @@ namespace ObroVik.MSO
 														}
 													}
 												}
-												catch
+												catch (Exception ex)
 												{
+													DoError(ex);
 												}
 											}
 										}
