@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using Extensibility;
 using Microsoft.Win32;
@@ -53,7 +54,8 @@ namespace ObroVik.Tests
 			{
 				using (TestAddinModule module = new TestAddinModule())
 				{
-					OBDELIXAddinAdditionalModuleItem item = new OBDELIXAddinAdditionalModuleItem();
+					// The item made as the designer makes it, on the module's container.
+					OBDELIXAddinAdditionalModuleItem item = new OBDELIXAddinAdditionalModuleItem(module.GetContainer());
 					item.ModuleProgID = TestAdditionalModule.ProgId;
 					module.Modules.Add(item);
 
@@ -74,6 +76,13 @@ namespace ObroVik.Tests
 					Assert.Null(module.FindCommandBarObj(TestAdditionalModule.BarName));
 					Assert.NotNull(module.FindCommandBarObj(TestAddinModule.BarName));
 					Assert.Empty(module.Errors);
+
+					// The container disposes the item, which leaves the module's list and disposes its module.
+					bool disposed = false;
+					item.Module.Disposed += delegate { disposed = true; };
+					module.GetContainer().Dispose();
+					Assert.Empty(module.Modules);
+					Assert.True(disposed);
 				}
 			}
 			finally
@@ -103,6 +112,24 @@ namespace ObroVik.Tests
 			{
 				TestAddinModuleBase.DeleteAddinKey(progId, WordAddinsKey);
 			}
+		}
+
+		[Fact]
+		public void TheFinalizerOfAModuleNotDisposedLeavesItsComponents()
+		{
+			IComponent bar = AbandonedModulesComponent();
+			GC.Collect();
+			GC.WaitForPendingFinalizers();
+
+			// Only Dispose tears the module down: on the finalizer thread its components stay as they are.
+			Assert.NotNull(bar.Site);
+		}
+
+		/// <summary>A component of a module that is then left to the garbage collector.</summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static IComponent AbandonedModulesComponent()
+		{
+			return new TestAddinModule().GetContainer().Components[0];
 		}
 
 		/// <summary>

@@ -2,9 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
+using Microsoft.Win32;
 using ObroVik.MSO;
 using OfficeStubs;
 using Xunit;
@@ -184,6 +186,9 @@ namespace ObroVik.Tests
 				Assert.True((bool)args[1]);
 				Assert.Same(module, Assert.Single(mapPoint.RemovedCommandTargets));
 			}
+			// MapPoint's start does not go through Install; the first start is stored as done all the same.
+			using (RegistryKey key = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\MapPoint\AddIns\" + HostEventsTestModule.ProgId))
+				Assert.Equal("Normal", key.GetValue("OBDELIXStartMode"));
 		}
 
 		[Fact]
@@ -210,6 +215,46 @@ namespace ObroVik.Tests
 				Stop(module, access);
 
 				Assert.Equal(new string[] { "OpenDatabase", "Customers obdelixAcForm acObjStateOpen", "CloseDatabase" }, events);
+			}
+		}
+
+		[Fact]
+		public void AccessIsPolledOnAfterATickThatThrows()
+		{
+			AccessApplication access = new AccessApplication();
+			List<string> events = new List<string>();
+			Exception thrown = new InvalidOperationException("The handler failed.");
+			using (HostEventsTestModule module = new HostEventsTestModule())
+			{
+				OBDELIXAccessAppEvents accessEvents = module.Events<OBDELIXAccessAppEvents>();
+				accessEvents.OpenDatabase += (sender, e) =>
+				{
+					if (!events.Contains("Failed"))
+					{
+						events.Add("Failed");
+						throw thrown;
+					}
+					events.Add("OpenDatabase");
+				};
+				accessEvents.CurrentObjectChanged += (sender, name, objType, objState) => events.Add(name);
+				// The add-in's error handler passes the handler's exception on, out of the tick.
+				module.OnError += e => { if (e.Exception == thrown) throw thrown; };
+				module.Start(access, HostEventsTestModule.ProgId);
+
+				access.OpenCurrentDatabase(@"C:\Data\Orders.mdb");
+				Assert.Same(thrown, Assert.Throws<InvalidOperationException>(() => WaitFor(() => false)));
+				// Windows' timer ticks on after a tick that threw; Mono's stays busy, and is freed here as
+				// Windows does.
+				System.Windows.Forms.Timer timer = (System.Windows.Forms.Timer)typeof(OBDELIXAddinModule)
+					.GetField("acsTimer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(module);
+				typeof(System.Windows.Forms.Timer).GetField("Busy", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(timer, false);
+				// The next ticks poll again: the database is opened and its current object seen.
+				access.OpenObject(2, "Customers");
+				WaitFor(() => events.Count == 3);
+				module.Stop();
+
+				Assert.Equal(new string[] { "Failed", "OpenDatabase", "Customers" }, events);
+				Assert.Same(thrown, Assert.Single(module.Errors));
 			}
 		}
 
