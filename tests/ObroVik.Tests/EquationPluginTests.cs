@@ -55,7 +55,7 @@ namespace ObroVik.Tests
 			{
 				host.Button("Insert equation from library").Execute();
 
-				// The names of 006_Libraries/Equations.txt, in its order.
+				// The names of Libraries/Equations.txt, in its order.
 				Form window = host.OpenedWindows().Single(f => f.Text == "Equations! library");
 				Button[] buttons = window.Controls[0].Controls.OfType<Button>().ToArray();
 				Assert.Equal(new string[] { "Pythagorean theorem", "Quadratic formula", "Euler's identity", "Mass-energy equivalence", "Circle area", "Newton's second law" },
