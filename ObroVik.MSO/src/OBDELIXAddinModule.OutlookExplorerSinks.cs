@@ -233,17 +233,17 @@ namespace ObroVik.MSO
 
 			/// <summary>
 			/// Class and GetInspector are read before the handlers run, and an item whose inspector
-			/// cannot be obtained leaves cmdBars null and oType 0. Only the inspector is released
+			/// cannot be obtained leaves cmdBars null and itemClass 0. Only the inspector is released
 			/// here; the item itself is released last, after the handlers have used it.
 			/// </summary>
 			internal void DoItemSend(Object item, ref bool cancel)
 			{
-				Int32 oType = 0;
+				Int32 itemClass = 0;
 				IOlInspector oInsp = null;
 				Microsoft.Office.Core.CommandBars cmdBars = null;
 				try
 				{
-					oType = Convert.ToInt32(item.GetType().InvokeMember("Class", BindingFlags.GetProperty, null, item, null));
+					itemClass = Convert.ToInt32(item.GetType().InvokeMember("Class", BindingFlags.GetProperty, null, item, null));
 					oInsp = item.GetType().InvokeMember("GetInspector", BindingFlags.GetProperty, null, item, null) as IOlInspector;
 					cmdBars = oInsp.CommandBars as Microsoft.Office.Core.CommandBars;	
 				}
@@ -257,7 +257,7 @@ namespace ObroVik.MSO
 					events.DoItemSend(item, ref cancel);
 				// SaveInspCommandBars receives the CommandBars taken from the inspector, even
 				// though the inspector itself was already released in the finally block.
-				owner.SaveInspCommandBars(cmdBars, oType);
+				owner.SaveInspCommandBars(cmdBars, itemClass);
 				Globals.ReleaseComObject(item);
 			}
 

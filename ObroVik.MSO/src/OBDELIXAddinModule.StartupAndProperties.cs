@@ -110,7 +110,7 @@ namespace ObroVik.MSO
 				}
 			}
 
-			object optObj;
+			object activeWindow;
 			IComponent cmp;
 
 			// Access resets the tracked current object and starts the polling timer. MapPoint only
@@ -190,29 +190,29 @@ namespace ObroVik.MSO
 					// attached through evtByName would miss them.
 					excelEvents = new OBDELIXAddinModule.ExcelApplicationEvents_SinkHelper(this);
 					excelEvents.ConnectTo(applicationObject, evtByName["Microsoft Excel Events"]);
-					object opPxls = applicationObject.GetType().InvokeMember("Workbooks", BindingFlags.Instance | BindingFlags.Public | BindingFlags.GetProperty, null, applicationObject, null);
-					int pxIndex = Convert.ToInt32(opPxls.GetType().InvokeMember("Count", BindingFlags.Instance | BindingFlags.Public | BindingFlags.GetProperty, null, opPxls, null));
+					object workbooks = applicationObject.GetType().InvokeMember("Workbooks", BindingFlags.Instance | BindingFlags.Public | BindingFlags.GetProperty, null, applicationObject, null);
+					int workbookCount = Convert.ToInt32(workbooks.GetType().InvokeMember("Count", BindingFlags.Instance | BindingFlags.Public | BindingFlags.GetProperty, null, workbooks, null));
 					// Workbooks that were already open before the add-in loaded get replayed
 					// new-workbook, activate and window-activate events. That gives handlers the
 					// same state they would have had if the add-in had loaded first.
-					if (pxIndex > 0) 
+					if (workbookCount > 0) 
 					{
-						object windowsObj = null;
+						object currentWindow = null;
                         object currentWorkbook = null;
 						try 
 						{
                             currentWorkbook = applicationObject.GetType().InvokeMember("ActiveWorkbook", BindingFlags.Instance | BindingFlags.Public | BindingFlags.GetProperty, null, applicationObject, null);
-							windowsObj = applicationObject.GetType().InvokeMember("ActiveWindow", BindingFlags.Instance | BindingFlags.Public | BindingFlags.GetProperty, null, applicationObject, null);
+							currentWindow = applicationObject.GetType().InvokeMember("ActiveWindow", BindingFlags.Instance | BindingFlags.Public | BindingFlags.GetProperty, null, applicationObject, null);
 							excelEvents.DoNewWorkbook(currentWorkbook);
 							excelEvents.DoWorkbookActivate(currentWorkbook);
-							excelEvents.DoWindowActivate(currentWorkbook, windowsObj);
+							excelEvents.DoWindowActivate(currentWorkbook, currentWindow);
 						}
 						finally 
 						{
 							// Both references are released in finally, so an exception from a
 							// replayed handler still frees the COM objects.
-							if(windowsObj != null)
-								Globals.ReleaseComObject(windowsObj);
+							if(currentWindow != null)
+								Globals.ReleaseComObject(currentWindow);
                             if (currentWorkbook != null)
                                 Globals.ReleaseComObject(currentWorkbook);
 						}
@@ -266,7 +266,7 @@ namespace ObroVik.MSO
 
 				case OBDELIXOfficeHostApp.ohaOutlook: 
 					string currVer = Convert.ToString(applicationObject.GetType().InvokeMember("Version", BindingFlags.Instance | BindingFlags.Public | BindingFlags.GetProperty, null, applicationObject, null));
-					object app_obj = evtByName["Microsoft Outlook Events"];
+					object outlookAppEvents = evtByName["Microsoft Outlook Events"];
 					// Outlook "11.0" and "10.0" use the _10 sink. Other versions use the base
 					// sink.
 					if (Globals.IndexOfOBDELIXString(currVer, "11.0") >= 0) 
@@ -281,51 +281,51 @@ namespace ObroVik.MSO
 					{
 						outlookEvents = new OBDELIXAddinModule.OlApplicationEvents_SinkHelper(this);
 					}
-					outlookEvents.ConnectTo(applicationObject, app_obj);
+					outlookEvents.ConnectTo(applicationObject, outlookAppEvents);
 
 					nameSpaceEvents = new OBDELIXAddinModule.OlNameSpaceEvents_SinkHelper(this);
-					nameSpaceEvents.ConnectTo(applicationObject, app_obj);
+					nameSpaceEvents.ConnectTo(applicationObject, outlookAppEvents);
 
 					explorersEvents = new OBDELIXAddinModule.OlExplorersEvents_SinkHelper(this, currVer);
 					// ConnectTo returns false when the collection could not be hooked. In that
 					// case no synthetic event is raised.
-					if (explorersEvents.ConnectTo(applicationObject, app_obj))
+					if (explorersEvents.ConnectTo(applicationObject, outlookAppEvents))
 					{
-						optObj = null;
+						activeWindow = null;
 						try
 						{
 							// An exception here is swallowed on purpose. When no explorer exists,
-							// for example when the host starts without a window, optObj stays null
+							// for example when the host starts without a window, activeWindow stays null
 							// and the replay is skipped.
-							optObj = applicationObject.GetType().InvokeMember("ActiveExplorer", BindingFlags.Instance | BindingFlags.Public | BindingFlags.GetProperty, null, applicationObject, null);
+							activeWindow = applicationObject.GetType().InvokeMember("ActiveExplorer", BindingFlags.Instance | BindingFlags.Public | BindingFlags.GetProperty, null, applicationObject, null);
 						}
 						catch
 						{
 						}
-						if (optObj != null) 
+						if (activeWindow != null) 
 						{
 							// Replays NewExplorer for the window that was already open, passing
 							// null for the collection argument.
-							explorersEvents.DoNewExplorer(null, optObj);
+							explorersEvents.DoNewExplorer(null, activeWindow);
 						}
 					}
 
 					inspectorsEvents = new OBDELIXAddinModule.OlInspectorsEvents_SinkHelper(this, currVer);
-					if (inspectorsEvents.ConnectTo(applicationObject, app_obj))
+					if (inspectorsEvents.ConnectTo(applicationObject, outlookAppEvents))
 					{
-						optObj = null;
+						activeWindow = null;
 						try
 						{
 							// Same pattern as for explorers: an inspector that is already open
 							// gets a synthetic NewInspector event.
-							optObj = applicationObject.GetType().InvokeMember("ActiveInspector", BindingFlags.Instance | BindingFlags.Public | BindingFlags.GetProperty, null, applicationObject, null);
+							activeWindow = applicationObject.GetType().InvokeMember("ActiveInspector", BindingFlags.Instance | BindingFlags.Public | BindingFlags.GetProperty, null, applicationObject, null);
 						}
 						catch
 						{
 						}
-						if (optObj != null) 
+						if (activeWindow != null) 
 						{
-							inspectorsEvents.DoNewInspector(null, optObj);
+							inspectorsEvents.DoNewInspector(null, activeWindow);
 						}
 					}
 					break;

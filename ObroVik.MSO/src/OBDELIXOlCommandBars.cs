@@ -460,12 +460,12 @@ namespace ObroVik.MSO
 		/// Uses an exact, case-sensitive name match and returns the first hit, or null if no
 		/// property has that name.
 		/// </summary>
-		private PropertyInfo GetMemberByName(PropertyInfo[] pi, string suche)
+		private PropertyInfo GetMemberByName(PropertyInfo[] properties, string name)
 		{
-			foreach (PropertyInfo _info in pi)
+			foreach (PropertyInfo property in properties)
 			{
-				if (_info.Name == suche)
-					return _info;
+				if (property.Name == name)
+					return property;
 			}
 			return null;
 		}
@@ -478,24 +478,24 @@ namespace ObroVik.MSO
 				// Builds the assembly-qualified name of System.Windows.Forms.Control by taking the
 				// location of mscorlib and swapping in System.Windows.Forms.dll from the same
 				// folder, then reading that file's full assembly name.
-				string SysWinD			= Type.GetType("System.Object").Assembly.CodeBase;
-				SysWinD					= SysWinD.Replace("mscorlib.dll", "System.Windows.Forms.dll");
+				string formsAssemblyName	= Type.GetType("System.Object").Assembly.CodeBase;
+				formsAssemblyName			= formsAssemblyName.Replace("mscorlib.dll", "System.Windows.Forms.dll");
 				// AssemblyName.GetAssemblyName needs a file path, so the file URI prefix is
 				// stripped from the CodeBase.
-				SysWinD					= SysWinD.Replace("file:///", string.Empty);
-				SysWinD					= AssemblyName.GetAssemblyName(SysWinD).FullName;
-				string SysWinForms		= Assembly.CreateQualifiedName(SysWinD, "System.Windows.Forms.Control");
+				formsAssemblyName			= formsAssemblyName.Replace("file:///", string.Empty);
+				formsAssemblyName			= AssemblyName.GetAssemblyName(formsAssemblyName).FullName;
+				string controlTypeName		= Assembly.CreateQualifiedName(formsAssemblyName, "System.Windows.Forms.Control");
 				Type tSystemWindowsFormsControl;
-				tSystemWindowsFormsControl = Type.GetType(SysWinForms);
+				tSystemWindowsFormsControl = Type.GetType(controlTypeName);
 				// ActiveXInstance is not public on Control, so the lookup includes non-public
 				// members.
-				BindingFlags FindThings = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static;
-				PropertyInfo[] pi = tSystemWindowsFormsControl.GetProperties(FindThings);
-				PropertyInfo only_one_ppi = this.GetMemberByName(pi, "ActiveXInstance");
+				BindingFlags allMembers = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static;
+				PropertyInfo[] properties = tSystemWindowsFormsControl.GetProperties(allMembers);
+				PropertyInfo activeXInstanceProperty = this.GetMemberByName(properties, "ActiveXInstance");
 				// When the control is hosted as an ActiveX control, this object holds its OLE
 				// client site. GetClientSite is invoked late-bound because the type is not
 				// accessible at compile time.
-				object objActiveXInstance = only_one_ppi.GetValue(this, null);
+				object objActiveXInstance = activeXInstanceProperty.GetValue(this, null);
 				clientSite = objActiveXInstance.GetType().InvokeMember("GetClientSite", BindingFlags.InvokeMethod, null, objActiveXInstance, null);
 			}
 			catch (Exception ex)

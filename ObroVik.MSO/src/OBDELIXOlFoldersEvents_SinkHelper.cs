@@ -109,18 +109,18 @@ namespace ObroVik.MSO
 			try
 			{
 				olFolderObj = olFolder;
-				System.Guid IID_UNKNOWN = new System.Guid("00063006-0000-0000-C000-000000000046");				
+				System.Guid iid = new System.Guid("00063006-0000-0000-C000-000000000046");				
 				pFolderUnk = Marshal.GetIUnknownForObject(olFolderObj);
-				Marshal.QueryInterface(pFolderUnk,ref IID_UNKNOWN,out pFolder);
+				Marshal.QueryInterface(pFolderUnk,ref iid,out pFolder);
 				// Only a folder that answers this query is subscribed; otherwise the method
 				// returns false.
 				if (pFolder!=IntPtr.Zero)
 				{
 					olFolders = olFolderObj.GetType().InvokeMember("Folders", System.Reflection.BindingFlags.GetProperty, null, olFolderObj, null);
 
-					IID_UNKNOWN = new System.Guid("00063076-0000-0000-C000-000000000046");
+					iid = new System.Guid("00063076-0000-0000-C000-000000000046");
 					oConnPointContainer = (System.Runtime.InteropServices.UCOMIConnectionPointContainer) olFolders; 
-					oConnPointContainer.FindConnectionPoint(ref IID_UNKNOWN, out m_oConnectionPoint); 
+					oConnPointContainer.FindConnectionPoint(ref iid, out m_oConnectionPoint); 
 					if(m_oConnectionPoint != null)
 					{
 						m_oConnectionPoint.Advise(this, out m_Cookie); 

@@ -117,18 +117,18 @@ namespace ObroVik.MSO
 			try
 			{
 				olFolderObj = olFolder;
-				System.Guid IID_UNKNOWN = new System.Guid("00063006-0000-0000-C000-000000000046");				
+				System.Guid iid = new System.Guid("00063006-0000-0000-C000-000000000046");				
 				pFolderUnk = Marshal.GetIUnknownForObject(olFolderObj);
 				// The folder must answer this interface query, otherwise nothing is subscribed and
 				// the result stays false.
-				Marshal.QueryInterface(pFolderUnk,ref IID_UNKNOWN,out pFolder);
+				Marshal.QueryInterface(pFolderUnk,ref iid,out pFolder);
 				if (pFolder!=IntPtr.Zero)
 				{
 					olItems = olFolder.GetType().InvokeMember("Items", System.Reflection.BindingFlags.GetProperty, null, olFolder, null);
 
-					IID_UNKNOWN = new System.Guid("00063077-0000-0000-C000-000000000046");
+					iid = new System.Guid("00063077-0000-0000-C000-000000000046");
 					oConnPointContainer = (System.Runtime.InteropServices.UCOMIConnectionPointContainer) olItems; 
-					oConnPointContainer.FindConnectionPoint(ref IID_UNKNOWN, out m_oConnectionPoint); 
+					oConnPointContainer.FindConnectionPoint(ref iid, out m_oConnectionPoint); 
 					if(m_oConnectionPoint != null)
 					{
 						// A cookie of zero means the advise did not take, and Connected stays
@@ -162,7 +162,7 @@ namespace ObroVik.MSO
 		{			
 			//
 			object olMapi = null;
-			object olApp = null;
+			object olNamespace = null;
 
 			if (module.HostType != OBDELIXOfficeHostApp.ohaOutlook)
 				return false;
@@ -170,8 +170,8 @@ namespace ObroVik.MSO
 
 			try
 			{
-				olApp = module.HostApplication.GetType().InvokeMember("GetNamespace", System.Reflection.BindingFlags.InvokeMethod, null, module.HostApplication, new object[] {"MAPI"} );
-				olMapi = olApp.GetType().InvokeMember("Session", System.Reflection.BindingFlags.GetProperty, null, olApp, null);
+				olNamespace = module.HostApplication.GetType().InvokeMember("GetNamespace", System.Reflection.BindingFlags.InvokeMethod, null, module.HostApplication, new object[] {"MAPI"} );
+				olMapi = olNamespace.GetType().InvokeMember("Session", System.Reflection.BindingFlags.GetProperty, null, olNamespace, null);
 				olFolderObj = olMapi.GetType().InvokeMember("GetDefaultFolder", System.Reflection.BindingFlags.InvokeMethod, null, olMapi, new object[] {(int)folderType});
 
 				if (olFolderObj != null)
@@ -180,9 +180,9 @@ namespace ObroVik.MSO
 					// caller-supplied folder is never released.
 					owner4Folder=true;
 					olItems = olFolderObj.GetType().InvokeMember("Items", System.Reflection.BindingFlags.GetProperty, null, olFolderObj, null);
-					System.Guid  IID_UNKNOWN = new System.Guid("00063077-0000-0000-C000-000000000046");
+					System.Guid  iid = new System.Guid("00063077-0000-0000-C000-000000000046");
 					oConnPointContainer = (System.Runtime.InteropServices.UCOMIConnectionPointContainer) olItems; 
-					oConnPointContainer.FindConnectionPoint(ref IID_UNKNOWN, out m_oConnectionPoint); 
+					oConnPointContainer.FindConnectionPoint(ref iid, out m_oConnectionPoint); 
 					if(m_oConnectionPoint != null)
 					{
 						m_oConnectionPoint.Advise(this, out m_Cookie); 
@@ -200,8 +200,8 @@ namespace ObroVik.MSO
 				// Release the COM members
 				if (olMapi != null)
 					Globals.ReleaseComObject(olMapi);
-				if (olApp != null)
-					Globals.ReleaseComObject(olApp);
+				if (olNamespace != null)
+					Globals.ReleaseComObject(olNamespace);
 			}
 			
 			return connected;

@@ -187,9 +187,9 @@ namespace ObroVik.MSO
 				// A null item clears ItemObj and returns false without subscribing.
 				if (olItem != null)
 				{
-					System.Guid IID_UNKNOWN = new System.Guid(this.GetGUID());
+					System.Guid iid = new System.Guid(this.GetGUID());
 					oConnPointContainer = (System.Runtime.InteropServices.UCOMIConnectionPointContainer) olItem; 
-					oConnPointContainer.FindConnectionPoint(ref IID_UNKNOWN, out m_oConnectionPoint); 
+					oConnPointContainer.FindConnectionPoint(ref iid, out m_oConnectionPoint); 
 					if(m_oConnectionPoint != null)
 					{
 						m_oConnectionPoint.Advise(this, out m_Cookie); 

@@ -290,13 +290,13 @@ namespace ObroVik.MSO
 
                     if (this.edSvc != null)
                     {
-                        OBDELIXLoadBehavior apps = (OBDELIXLoadBehavior)value;
+                        OBDELIXLoadBehavior loadBehavior = (OBDELIXLoadBehavior)value;
 
                         // A flag counts as set only when all of its bits are present in the value.
-                        this.listBox.SetItemCheckState(0, (apps & OBDELIXLoadBehavior.lbConnected) == OBDELIXLoadBehavior.lbConnected ? CheckState.Checked : CheckState.Unchecked);
-                        this.listBox.SetItemCheckState(1, (apps & OBDELIXLoadBehavior.lbLoadAtStartup) == OBDELIXLoadBehavior.lbLoadAtStartup ? CheckState.Checked : CheckState.Unchecked);
-                        this.listBox.SetItemCheckState(2, (apps & OBDELIXLoadBehavior.lbLoadOnDemand) == OBDELIXLoadBehavior.lbLoadOnDemand ? CheckState.Checked : CheckState.Unchecked);
-                        this.listBox.SetItemCheckState(3, (apps & OBDELIXLoadBehavior.lbConnectFirstTime) == OBDELIXLoadBehavior.lbConnectFirstTime ? CheckState.Checked : CheckState.Unchecked);
+                        this.listBox.SetItemCheckState(0, (loadBehavior & OBDELIXLoadBehavior.lbConnected) == OBDELIXLoadBehavior.lbConnected ? CheckState.Checked : CheckState.Unchecked);
+                        this.listBox.SetItemCheckState(1, (loadBehavior & OBDELIXLoadBehavior.lbLoadAtStartup) == OBDELIXLoadBehavior.lbLoadAtStartup ? CheckState.Checked : CheckState.Unchecked);
+                        this.listBox.SetItemCheckState(2, (loadBehavior & OBDELIXLoadBehavior.lbLoadOnDemand) == OBDELIXLoadBehavior.lbLoadOnDemand ? CheckState.Checked : CheckState.Unchecked);
+                        this.listBox.SetItemCheckState(3, (loadBehavior & OBDELIXLoadBehavior.lbConnectFirstTime) == OBDELIXLoadBehavior.lbConnectFirstTime ? CheckState.Checked : CheckState.Unchecked);
                         // DropDownControl blocks until the drop-down closes. The check states are
                         // read afterwards.
                         this.edSvc.DropDownControl(this.listBox);
@@ -304,24 +304,24 @@ namespace ObroVik.MSO
                         // The result is rebuilt from lbDisconnected plus the checked flags. Any
                         // bits in the incoming value that none of the four checkboxes represent
                         // are not carried over.
-                        apps = OBDELIXLoadBehavior.lbDisconnected;
+                        loadBehavior = OBDELIXLoadBehavior.lbDisconnected;
                         if (this.listBox.GetItemCheckState(0) == CheckState.Checked)
                         {
-                            apps |= OBDELIXLoadBehavior.lbConnected;
+                            loadBehavior |= OBDELIXLoadBehavior.lbConnected;
                         }
                         if (this.listBox.GetItemCheckState(1) == CheckState.Checked)
                         {
-                            apps |= OBDELIXLoadBehavior.lbLoadAtStartup;
+                            loadBehavior |= OBDELIXLoadBehavior.lbLoadAtStartup;
                         }
                         if (this.listBox.GetItemCheckState(2) == CheckState.Checked)
                         {
-                            apps |= OBDELIXLoadBehavior.lbLoadOnDemand;
+                            loadBehavior |= OBDELIXLoadBehavior.lbLoadOnDemand;
                         }
                         if (this.listBox.GetItemCheckState(3) == CheckState.Checked)
                         {
-                            apps |= OBDELIXLoadBehavior.lbConnectFirstTime;
+                            loadBehavior |= OBDELIXLoadBehavior.lbConnectFirstTime;
                         }
-                        value = apps;
+                        value = loadBehavior;
                     }
                 }
                 catch(Exception ex) 
