@@ -291,15 +291,15 @@ namespace ObroVik.MSO
 						{
 							exp = applicationObject.GetType().InvokeMember("Explorers", BindingFlags.GetProperty, null, applicationObject, null);
 							insp = applicationObject.GetType().InvokeMember("Inspectors", BindingFlags.GetProperty, null, applicationObject, null);
-							int c1=0, c2=0;
+							int explorerCount=0, inspectorCount=0;
 							if(exp!=null)
-								c1 = Convert.ToInt32(exp.GetType().InvokeMember("Count", BindingFlags.GetProperty, null, exp, null));
+								explorerCount = Convert.ToInt32(exp.GetType().InvokeMember("Count", BindingFlags.GetProperty, null, exp, null));
 							if(insp!=null)
-								c2 = Convert.ToInt32(insp.GetType().InvokeMember("Count", BindingFlags.GetProperty, null, insp, null));
+								inspectorCount = Convert.ToInt32(insp.GetType().InvokeMember("Count", BindingFlags.GetProperty, null, insp, null));
 							// Outlook exposes command bars through a window, so they are read from
 							// the active window only while at least one explorer or inspector is
 							// open.
-							if(c1 > 0 || c2 > 0)
+							if(explorerCount > 0 || inspectorCount > 0)
 							{
 								object bars = null;
 								win = applicationObject.GetType().InvokeMember("ActiveWindow", BindingFlags.GetProperty, null, applicationObject, null);
@@ -346,42 +346,42 @@ namespace ObroVik.MSO
 				bool res = false;
 				switch(item)
 				{
-					case 0:
+					case (int)OlItemType.olMailItem:
 						if((items & OBDELIXOlExplorerItemTypes.olMailItem) == OBDELIXOlExplorerItemTypes.olMailItem)
 							return true; 
 						else
 							return false;
-					case 1:
+					case (int)OlItemType.olAppointmentItem:
 						if((items & OBDELIXOlExplorerItemTypes.olAppointmentItem) == OBDELIXOlExplorerItemTypes.olAppointmentItem)
 							return true;
 						else
 							return false;
-					case 2:
+					case (int)OlItemType.olContactItem:
 						if((items & OBDELIXOlExplorerItemTypes.olContactItem) == OBDELIXOlExplorerItemTypes.olContactItem)
 							return true;
 						else
 							return false;
-					case 3:
+					case (int)OlItemType.olTaskItem:
 						if((items & OBDELIXOlExplorerItemTypes.olTaskItem) == OBDELIXOlExplorerItemTypes.olTaskItem)
 							return true;
 						else
 							return false;
-					case 4:
+					case (int)OlItemType.olJournalItem:
 						if((items & OBDELIXOlExplorerItemTypes.olJournalItem) == OBDELIXOlExplorerItemTypes.olJournalItem)
 							return true;
 						else
 							return false;
-					case 5:
+					case (int)OlItemType.olNoteItem:
 						if((items & OBDELIXOlExplorerItemTypes.olNoteItem) == OBDELIXOlExplorerItemTypes.olNoteItem)
 							return true;
 						else
 							return false;
-					case 6:
+					case (int)OlItemType.olPostItem:
 						if((items & OBDELIXOlExplorerItemTypes.olPostItem) == OBDELIXOlExplorerItemTypes.olPostItem)
 							return true;
 						else
 							return false;
-					case 7:
+					case (int)OlItemType.olDistributionListItem:
 						if((items & OBDELIXOlExplorerItemTypes.olDistributionListItem) == OBDELIXOlExplorerItemTypes.olDistributionListItem)
 							return true;
 						else
@@ -398,87 +398,87 @@ namespace ObroVik.MSO
 			bool res = false;
 			switch(item)
 			{
-				case 4:
+				case (int)OutlookNativeObjectClasses.olRecipient:
 					if((items & OBDELIXOlInspectorItemTypes.olRecipient) == OBDELIXOlInspectorItemTypes.olRecipient)
 						return true; 
 					else
 						return false;
-				case 26:
+				case (int)OutlookNativeObjectClasses.olAppointment:
 					if((items & OBDELIXOlInspectorItemTypes.olAppointment) == OBDELIXOlInspectorItemTypes.olAppointment)
 						return true;
 					else
 						return false;
-				case 53:
+				case (int)OutlookNativeObjectClasses.olMeetingRequest:
 					if((items & OBDELIXOlInspectorItemTypes.olMeetingRequest) == OBDELIXOlInspectorItemTypes.olMeetingRequest)
 						return true;
 					else
 						return false;
-				case 54:
+				case (int)OutlookNativeObjectClasses.olMeetingCancellation:
 					if((items & OBDELIXOlInspectorItemTypes.olMeetingCancellation) == OBDELIXOlInspectorItemTypes.olMeetingCancellation)
 						return true;
 					else
 						return false;
-				case 55:
+				case (int)OutlookNativeObjectClasses.olMeetingResponseNegative:
 					if((items & OBDELIXOlInspectorItemTypes.olMeetingResponseNegative) == OBDELIXOlInspectorItemTypes.olMeetingResponseNegative)
 						return true;
 					else
 						return false;
-				case 56:
+				case (int)OutlookNativeObjectClasses.olMeetingResponsePositive:
 					if((items & OBDELIXOlInspectorItemTypes.olMeetingResponsePositive) == OBDELIXOlInspectorItemTypes.olMeetingResponsePositive)
 						return true;
 					else
 						return false;
-				case 57:
+				case (int)OutlookNativeObjectClasses.olMeetingResponseTentative:
 					if((items & OBDELIXOlInspectorItemTypes.olMeetingResponseTentative) == OBDELIXOlInspectorItemTypes.olMeetingResponseTentative)
 						return true;
 					else
 						return false;
-				case 40:
+				case (int)OutlookNativeObjectClasses.olContact:
 					if((items & OBDELIXOlInspectorItemTypes.olContact) == OBDELIXOlInspectorItemTypes.olContact)
 						return true;
 					else
 						return false;
-				case 42:
+				case (int)OutlookNativeObjectClasses.olJournal:
 					if((items & OBDELIXOlInspectorItemTypes.olJournal) == OBDELIXOlInspectorItemTypes.olJournal)
 						return true;
 					else
 						return false;
-				case 43:
+				case (int)OutlookNativeObjectClasses.olMail:
 					if((items & OBDELIXOlInspectorItemTypes.olMail) == OBDELIXOlInspectorItemTypes.olMail)
 						return true;
 					else
 						return false;
-				case 45:
+				case (int)OutlookNativeObjectClasses.olPost:
 					if((items & OBDELIXOlInspectorItemTypes.olPost) == OBDELIXOlInspectorItemTypes.olPost)
 						return true;
 					else
 						return false;
-				case 48:
+				case (int)OutlookNativeObjectClasses.olTask:
 					if((items & OBDELIXOlInspectorItemTypes.olTask) == OBDELIXOlInspectorItemTypes.olTask)
 						return true;
 					else
 						return false;
-				case 49:
+				case (int)OutlookNativeObjectClasses.olTaskRequest:
 					if((items & OBDELIXOlInspectorItemTypes.olTaskRequest) == OBDELIXOlInspectorItemTypes.olTaskRequest)
 						return true;
 					else
 						return false;
-				case 50:
+				case (int)OutlookNativeObjectClasses.olTaskRequestUpdate:
 					if((items & OBDELIXOlInspectorItemTypes.olTaskRequestUpdate) == OBDELIXOlInspectorItemTypes.olTaskRequestUpdate)
 						return true;
 					else
 						return false;
-				case 51:
+				case (int)OutlookNativeObjectClasses.olTaskRequestAccept:
 					if((items & OBDELIXOlInspectorItemTypes.olTaskRequestAccept) == OBDELIXOlInspectorItemTypes.olTaskRequestAccept)
 						return true;
 					else
 						return false;
-				case 52:
+				case (int)OutlookNativeObjectClasses.olTaskRequestDecline:
 					if((items & OBDELIXOlInspectorItemTypes.olTaskRequestDecline) == OBDELIXOlInspectorItemTypes.olTaskRequestDecline)
 						return true;
 					else
 						return false;
-				case 69:
+				case (int)OutlookNativeObjectClasses.olDistributionList:
 					if((items & OBDELIXOlInspectorItemTypes.olDistributionList) == OBDELIXOlInspectorItemTypes.olDistributionList)
 						return true;
 					else

@@ -623,29 +623,29 @@ namespace ObroVik.MSO
 							{
 								// Maps MsoBarPosition to the numeric codes read back as
 								// OBDELIXMsoBarPosition; other positions leave Position unset, so
-								// loading falls back to 4.
+								// loading falls back to Floating.
 								switch (barObj.Position)
 								{
 									case MsoBarPosition.msoBarBottom:
-										barKey.SetValue("Position", 3);
+										barKey.SetValue("Position", (int)OBDELIXMsoBarPosition.obdelixMsoBarBottom);
 										break;
 									case MsoBarPosition.msoBarFloating:
-										barKey.SetValue("Position", 4);
+										barKey.SetValue("Position", (int)OBDELIXMsoBarPosition.obdelixMsoBarFloating);
 										break;
 									case MsoBarPosition.msoBarLeft:
-										barKey.SetValue("Position", 0);
+										barKey.SetValue("Position", (int)OBDELIXMsoBarPosition.obdelixMsoBarLeft);
 										break;
 									case MsoBarPosition.msoBarMenuBar:
-										barKey.SetValue("Position", 6);
+										barKey.SetValue("Position", (int)OBDELIXMsoBarPosition.obdelixMsoBarMenuBar);
 										break;
 									case MsoBarPosition.msoBarPopup:
-										barKey.SetValue("Position", 5);
+										barKey.SetValue("Position", (int)OBDELIXMsoBarPosition.obdelixMsoBarPopup);
 										break;
 									case MsoBarPosition.msoBarRight:
-										barKey.SetValue("Position", 2);
+										barKey.SetValue("Position", (int)OBDELIXMsoBarPosition.obdelixMsoBarRight);
 										break;
 									case MsoBarPosition.msoBarTop:
-										barKey.SetValue("Position", 1);
+										barKey.SetValue("Position", (int)OBDELIXMsoBarPosition.obdelixMsoBarTop);
 										break;
 								}
 								barKey.SetValue("Left", barObj.Left);
@@ -675,10 +675,10 @@ namespace ObroVik.MSO
 								continue;
 							try
 							{
-								// Missing values default to Position 4 and -1 for the coordinates.
+								// Missing values default to Position Floating and -1 for the coordinates.
 								// A value of the wrong type throws, and the catch then skips the
 								// rest of this bar.
-								int value = (int)barKey.GetValue("Position", 4);
+								int value = (int)barKey.GetValue("Position", (int)OBDELIXMsoBarPosition.obdelixMsoBarFloating);
 								if ((int)bar.Position != value)
 									bar.Position = (OBDELIXMsoBarPosition)value;
 								value = (int)barKey.GetValue("Left", -1);
@@ -715,7 +715,7 @@ namespace ObroVik.MSO
 								continue;
 							try
 							{
-								int value = (int)barKey.GetValue("Position", 4);
+								int value = (int)barKey.GetValue("Position", (int)OBDELIXMsoBarPosition.obdelixMsoBarFloating);
 								if ((int)bar.Position != value)
 									bar.Position = (OBDELIXMsoBarPosition)value;
 								value = (int)barKey.GetValue("Left", -1);
@@ -925,9 +925,9 @@ namespace ObroVik.MSO
 						}
 						try
 						{
-							// Host flag 4 is skipped for command bar removal; its add-in key is
+							// Outlook is skipped for command bar removal; its add-in key is
 							// still cleared below.
-							if (host != 4)
+							if (host != (int)OBDELIXOfficeHostApp.ohaOutlook)
 							{
 								// Clearing first forces GetAppCommandBars to read the command bars
 								// of the host now in applicationObject, not the previous host's.
@@ -947,10 +947,10 @@ namespace ObroVik.MSO
 
 									object normalTemplate = null;
 									string templateName = string.Empty;
-									// For host flag 2 the NormalTemplate full name is read, so
+									// For Word the NormalTemplate full name is read, so
 									// that each removed bar can also be deleted from that template
 									// through OrganizerDelete.
-									if (host == 2)
+									if (host == (int)OBDELIXOfficeHostApp.ohaWord)
 									{
 										normalTemplate = applicationObject.GetType().InvokeMember("NormalTemplate", BindingFlags.GetProperty, null, applicationObject, null);
 										templateName = Convert.ToString(normalTemplate.GetType().InvokeMember("FullName", BindingFlags.GetProperty, null, normalTemplate, null));

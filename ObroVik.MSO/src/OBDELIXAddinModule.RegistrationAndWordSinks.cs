@@ -100,14 +100,14 @@ namespace ObroVik.MSO
                 {
                     if (this.DisplayAlerts && !isFromVS)
                     {
-                        bool sucess;
+                        bool success;
                         object obj;
 
                         // Repeats while the host is running. Retry checks again; Cancel sets
                         // Globals.AddinInstallationCanceled and throws, and OnAfterInstall looks
                         // at that flag to abort the install instead of offering to continue.
                         do {
-                            sucess = true;
+                            success = true;
                             obj = null;
 
                             try {
@@ -120,7 +120,7 @@ namespace ObroVik.MSO
                             }
 
                             if (obj != null) {
-                                sucess = false;
+                                success = false;
                                 // The running instance is released at once so that this check does
                                 // not itself keep the host alive.
                                 Globals.ReleaseComObject(obj);
@@ -132,7 +132,7 @@ namespace ObroVik.MSO
                                     throw new ApplicationException("The registration process has been canceled.");
                                 }
                             }
-                        } while (!sucess);
+                        } while (!success);
                     }
 
                     try {
@@ -144,7 +144,7 @@ namespace ObroVik.MSO
                             loadKey.SetValue("FriendlyName", this.AddinName != string.Empty ? this.AddinName : GetType().Name);
                             loadKey.SetValue("Description", this.Description);
                             loadKey.SetValue("CommandLineSafe", 0);
-                            loadKey.SetValue("OBDELIXStartMode", Consts.obdelixStartModeNames[0]);
+                            loadKey.SetValue("OBDELIXStartMode", Consts.obdelixStartModeNames[IndexOfStartUp(OBDELIXStartMode.smFirstStart)]);
                             loadKey.SetValue("LoadBehavior", (int)this.LoadBehavior);
                             loadKey.Close();
                         }
@@ -217,8 +217,7 @@ namespace ObroVik.MSO
                     // Attributes are matched by full type name.
                     if (Globals.CompareOBDELIXStrings(attr.GetType().FullName, "System.Runtime.InteropServices.ProgIdAttribute"))
                     {
-                        ProgIdAttribute progId = (ProgIdAttribute)attr;
-                        pID = progId.Value;
+                        pID = ((ProgIdAttribute)attr).Value;
                     }
                 }
                 if (pID != String.Empty)
@@ -314,8 +313,7 @@ namespace ObroVik.MSO
                 {
                     if (Globals.CompareOBDELIXStrings(attr.GetType().FullName, "System.Runtime.InteropServices.ProgIdAttribute"))
                     {
-                        ProgIdAttribute progId = (ProgIdAttribute)attr;
-                        pID = progId.Value;
+                        pID = ((ProgIdAttribute)attr).Value;
                     }
                 }
 
@@ -351,7 +349,7 @@ namespace ObroVik.MSO
         private void SetFullPathForMscoree(Assembly assembly, RegistrationServices regService)
         {
             Guid guidType = Guid.Empty;
-            string progId, s;
+            string progId, registeredProgId;
             RegistryKey rk = null;
 			Type[] types = regService.GetRegistrableTypesInAssembly(assembly);
 
@@ -368,10 +366,10 @@ namespace ObroVik.MSO
                         rk = Registry.ClassesRoot.OpenSubKey("CLSID\\{" + guidType.ToString() + "}\\ProgID", false);
                         if (rk != null) 
                         {
-                            s = (string) rk.GetValue("", string.Empty);
+                            registeredProgId = (string) rk.GetValue("", string.Empty);
                             rk.Close();
 
-                            if (Globals.CompareOBDELIXStrings (s, progId))
+                            if (Globals.CompareOBDELIXStrings (registeredProgId, progId))
                             {
                                 rk = Registry.ClassesRoot.OpenSubKey("CLSID\\{" + guidType.ToString() + "}\\InprocServer32", true);
                                 if (rk != null) 
@@ -399,20 +397,20 @@ namespace ObroVik.MSO
             if (addinPath != null && addinPath != string.Empty)
             {
                 string path = Path.GetDirectoryName(addinPath);
-                RegistrationServices ra = new RegistrationServices();
-                Assembly coreAssemnly = Assembly.LoadFrom(Path.Combine (path, "ObroVik.MSO.dll"));
+                RegistrationServices regService = new RegistrationServices();
+                Assembly coreAssembly = Assembly.LoadFrom(Path.Combine (path, "ObroVik.MSO.dll"));
 
                 // The core library's COM types and type library are registered only when it is not
                 // already in the assembly cache.
-                if (GACInstall.IsInstalled(coreAssemnly.FullName) == false)
+                if (GACInstall.IsInstalled(coreAssembly.FullName) == false)
                 {
                     try
                     {
-                        ra.RegisterAssembly(coreAssemnly, AssemblyRegistrationFlags.None);
-                        SetFullPathForMscoree(coreAssemnly, ra);
+                        regService.RegisterAssembly(coreAssembly, AssemblyRegistrationFlags.None);
+                        SetFullPathForMscoree(coreAssembly, regService);
 
                         TypelibExporter tlbExporter = new TypelibExporter();
-                        UCOMITypeLib typeLib = tlbExporter.ExportAssembly(coreAssemnly);
+                        UCOMITypeLib typeLib = tlbExporter.ExportAssembly(coreAssembly);
                         if (typeLib != null)
                         {
                             Win32.RegisterTypeLib(typeLib, tlbExporter.TLBName, Path.GetDirectoryName (tlbExporter.TLBName));
@@ -439,9 +437,9 @@ namespace ObroVik.MSO
 
                     // RegisterAssembly returns false when the assembly has no types eligible for
                     // COM registration, which is reported as code 3.
-                    if (ra.RegisterAssembly(asm, AssemblyRegistrationFlags.SetCodeBase))
+                    if (regService.RegisterAssembly(asm, AssemblyRegistrationFlags.SetCodeBase))
                     {
-                        SetFullPathForMscoree(asm, ra);
+                        SetFullPathForMscoree(asm, regService);
 
                         // ObroVik .NET Core product reference counting
                         try
@@ -449,7 +447,7 @@ namespace ObroVik.MSO
                             // Per-product reference count: each add-in adds an empty subkey under
                             // the core assembly's key. RemoveLibrary deletes that subkey and
                             // removes the core key once no subkeys remain.
-                            RegistryKey rk = Registry.LocalMachine.CreateSubKey("Software\\Pelnonia\\InstalledProducts\\" + coreAssemnly.FullName + "\\" + asm.FullName);
+                            RegistryKey rk = Registry.LocalMachine.CreateSubKey("Software\\Pelnonia\\InstalledProducts\\" + coreAssembly.FullName + "\\" + asm.FullName);
                             if (rk != null) { rk.Close(); rk = null; }
                         }
                         catch { }
@@ -547,11 +545,11 @@ namespace ObroVik.MSO
                 catch{}
 
                 // unregister the assembly
-                RegistrationServices ra = new RegistrationServices();
+                RegistrationServices regService = new RegistrationServices();
 
                 try
                 {
-                    ra.UnregisterAssembly(asm);
+                    regService.UnregisterAssembly(asm);
                 }
                 catch{}
 
@@ -588,7 +586,7 @@ namespace ObroVik.MSO
                         if (Directory.Exists(path))
                             Directory.Delete (path, true);
 
-                        ra.UnregisterAssembly(coreAsm);
+                        regService.UnregisterAssembly(coreAsm);
                     }
                     catch {}
                 }
