@@ -857,7 +857,7 @@ namespace ObroVik.MSO
 								else
 								{
 									// A custom popup is found by tag across all bars.
-									ctrl9 = FindControlObj(MsoControlType.msoControlPopup, (control as OBDELIXCommandBarPopup)._ControlTag) as mso9.CommandBarPopup;
+									ctrl9 = FindControlObj(MsoControlType.msoControlPopup, popup._ControlTag) as mso9.CommandBarPopup;
 
 									if (ctrl9 != null && applicationType == OBDELIXOfficeHostApp.ohaPublisher)
 									{
@@ -871,7 +871,7 @@ namespace ObroVik.MSO
 												{
 													// In Publisher a popup marked absent has its
 													// children removed first and is then deleted itself.
-													DeletePopupInPublisher(control as OBDELIXCommandBarPopup, ctrl9);
+													DeletePopupInPublisher(popup, ctrl9);
 													ctrl9.Delete(false);
 													ctrl9 = null;
 												}
@@ -905,7 +905,7 @@ namespace ObroVik.MSO
 														// stored Id equals the current Id. The -1 default
 														// means a record without an Id never matches.
 														int prevId = (int)subKeyControl.GetValue("Id", -1);
-														if (prevId == (control as OBDELIXCommandBarPopup)._Id)
+														if (prevId == popup._Id)
 														{
 															deleted = true;
 															if ((applicationType == OBDELIXOfficeHostApp.ohaPublisher)
@@ -942,7 +942,7 @@ namespace ObroVik.MSO
 													{
 														try
 														{
-															pos = GetControlPosition(parentPopup.CommandBar, control as OBDELIXCommandBarPopup);
+															pos = GetControlPosition(parentPopup.CommandBar, popup);
 															// A popup is always added by type, with the Id left
 															// as Missing.
 															ctrl9 = parentPopup.Controls.Add(
@@ -971,7 +971,7 @@ namespace ObroVik.MSO
 													{
 														try
 														{
-															pos = GetControlPosition(cb9, control as OBDELIXCommandBarPopup);
+															pos = GetControlPosition(cb9, popup);
 															ctrl9 = cb9.Controls.Add(
 																MsoControlType.msoControlPopup,
 																Type.Missing, control._Parameter,
@@ -1009,16 +1009,16 @@ namespace ObroVik.MSO
 										subKey = Registry.CurrentUser.OpenSubKey(GetRegKey(applicationType, progID) + "\\Controls", true);
 										if (subKey != null)
 										{
-											subKeyTag = subKey.OpenSubKey((control as OBDELIXCommandBarPopup)._ControlTag, false);
+											subKeyTag = subKey.OpenSubKey(popup._ControlTag, false);
 											if (subKeyTag != null)
 											{
-												int prevId = (int)subKeyTag.GetValue("Id", (control as OBDELIXCommandBarPopup)._Id);
+												int prevId = (int)subKeyTag.GetValue("Id", popup._Id);
 												subKeyTag.Close();
 												subKeyTag = null;
-												if (prevId != (control as OBDELIXCommandBarPopup)._Id)
+												if (prevId != popup._Id)
 												{
-													subKey.DeleteSubKey((control as OBDELIXCommandBarPopup)._ControlTag, false);
-													mso9.CommandBarControl ctrl = null;
+													subKey.DeleteSubKey(popup._ControlTag, false);
+													mso9.CommandBarPopup ctrl = null;
 													mso9.CommandBarControl ctrlChild = null;
 
 													if (commandBarPopup != null)
@@ -1029,20 +1029,20 @@ namespace ObroVik.MSO
 													if (ctrl == null)
 														ctrl = FindControlObj(control._ControlType, prevId) as mso9.CommandBarPopup;
 
-													foreach (OBDELIXCommandBarControl cntrl in (control as OBDELIXCommandBarPopup).Controls)
+													foreach (OBDELIXCommandBarControl cntrl in popup.Controls)
 													{
 														ctrlChild = null;
 														if (cntrl is OBDELIXCommandBarPopup && cntrl._Id > 1)
 														{
 															if (ctrl != null)
-																ctrlChild = FindControlObj((ctrl as mso9.CommandBarPopup).CommandBar, cntrl._ControlType, cntrl._Id) as mso9.CommandBarControl;
+																ctrlChild = FindControlObj(ctrl.CommandBar, cntrl._ControlType, cntrl._Id) as mso9.CommandBarControl;
 															if (ctrlChild == null)
 																ctrlChild = FindControlObj(cntrl._ControlType, cntrl._Id) as mso9.CommandBarControl;
 														}
 														else
 														{
 															if (ctrl != null)
-																ctrlChild = FindControlObj((ctrl as mso9.CommandBarPopup).CommandBar, cntrl._ControlType, cntrl._ControlTag) as mso9.CommandBarControl;
+																ctrlChild = FindControlObj(ctrl.CommandBar, cntrl._ControlType, cntrl._ControlTag) as mso9.CommandBarControl;
 															if (ctrlChild == null)
 																ctrlChild = FindControlObj(cntrl._ControlType, cntrl._ControlTag) as mso9.CommandBarControl;
 														}

@@ -44,7 +44,7 @@ namespace ObroVik.MSO
 		{
 			// The base form is adjusted after it is built, by finding its child controls by name.
 			CollectionForm editorForm = base.CreateCollectionForm();
-			Form form = editorForm as Form;
+			Form form = editorForm;
 			form.Text = "OBDELIXCommandBarControl Collection Editor";
 
 			// Only top-level children are matched by name. A name that is not found is left

@@ -134,7 +134,7 @@ namespace ObroVik.MSO
                     // cookie stays 0 and ConnectTo returns false.
                     if (m_oConnectionPoint != null) 
                     {
-                        m_oConnectionPoint.Advise((object)this, out m_Cookie);
+                        m_oConnectionPoint.Advise(this, out m_Cookie);
                     }
                     oConnectionPointContainer = null;
                 }
@@ -252,7 +252,7 @@ namespace ObroVik.MSO
                     oConnectionPointContainer.FindConnectionPoint(ref oGuid, out m_oConnectionPoint);
                     if (m_oConnectionPoint != null)
                     {
-                        m_oConnectionPoint.Advise((object)this, out m_Cookie);
+                        m_oConnectionPoint.Advise(this, out m_Cookie);
                     }
                     oConnectionPointContainer = null;
                 }
@@ -432,7 +432,7 @@ namespace ObroVik.MSO
                     oConnectionPointContainer.FindConnectionPoint(ref oGuid, out m_oConnectionPoint);
                     if (m_oConnectionPoint != null)
                     {
-                        m_oConnectionPoint.Advise((object)this, out m_Cookie);
+                        m_oConnectionPoint.Advise(this, out m_Cookie);
                     }
                     oConnectionPointContainer = null;
                 }
@@ -654,7 +654,7 @@ namespace ObroVik.MSO
 
         private string officeTag = "";
 
-        private int id = (int)1;
+        private int id = 1;
         /// <summary>
         /// Id of a built-in control you will hook.
         /// </summary>
@@ -833,7 +833,7 @@ namespace ObroVik.MSO
         }
 
         #region Built-in control handler
-        private OBDELIXAction_EventHandler ae;
+        private OBDELIXAction_EventHandler action;
         /// <summary>
         /// Occurs when user clicks the standard built-in control.
         /// </summary>
@@ -845,12 +845,12 @@ namespace ObroVik.MSO
             [MethodImplAttribute(MethodImplOptions.Synchronized)]
             add
             {
-                ae += value;
+                action += value;
             }
             [MethodImplAttribute(MethodImplOptions.Synchronized)]
             remove
             {
-                ae -= value;
+                action -= value;
             }
         }
 
@@ -861,14 +861,14 @@ namespace ObroVik.MSO
         private void OnButtonClick(Office.CommandBarButton button, ref bool handled)
         {
             handled = false;//When nonzero, specifies that the host application should not perform its standard click action.
-            if (ae != null)
+            if (action != null)
             {
                 // DisableStandardAction is honored only while at least one handler is attached.
                 // With no subscribers, the host always performs its standard action.
                 handled = disableStandardAction;
                 try
                 {
-                    ae(this);
+                    action(this);
 
                 }
                 catch (Exception ex)
@@ -886,11 +886,11 @@ namespace ObroVik.MSO
         /// </summary>
         private void OnControlChange(Office.CommandBarComboBox combo)
         {
-            if (ae != null) 
+            if (action != null) 
             {
                 try
                 {
-                    ae(this);
+                    action(this);
 
                 }
                 catch (Exception ex)
